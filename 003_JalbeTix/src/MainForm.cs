@@ -55,9 +55,9 @@ namespace JalbeTix
 		public delegate void AddNewFormDelegate(Form owner);
 		
 		/// <summary>
-		/// Value 2 has no name and falls through to the green default.
+		/// Connection (2) and Closed have no lamp of their own and fall through to the green default.
 		/// </summary>
-		public enum StatusType {Error=0, Cauting, Message=3}
+		public enum StatusType {Error=0, Cauting, Connection, Message=3, Closed}
 
 		public MainForm()
 		{

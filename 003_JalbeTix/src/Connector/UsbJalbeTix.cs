@@ -43,7 +43,6 @@ namespace JalbeTix.Connector
             p.Handshake = Handshake.None;
             // With zero, a read that finds no bytes waiting times out at once.
             p.ReadTimeout = 0;
-            p.ReceivedBytesThreshold = 6;
         }
 
         //---------------------------------------------------

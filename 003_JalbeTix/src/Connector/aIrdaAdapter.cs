@@ -109,9 +109,10 @@ namespace JalbeTix.Connector
             try
             {
             // The read length is taken from BytesToRead, and bytes that arrive after that are
-            // discarded by FlushBuffer.
+            // discarded by FlushBuffer. Nothing is read when no byte is waiting.
             Packed rtPack = new Packed(port.BytesToRead);
-            port.Read(rtPack.Data, 0, port.BytesToRead);
+            if (rtPack.Count > 0)
+                port.Read(rtPack.Data, 0, rtPack.Count);
             FlushBuffer();
             return rtPack;
             }
