@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.UltraChart.Resources.Appearance;
-using JalbeTix.MainForm;
+using static JalbeTix.MainForm;
 
 #endregion
 
@@ -1653,18 +1653,18 @@ namespace JalbeTix.Gadjets.FP112k
             }
 
             /// <summary>
-            /// The close code is byte 6 of the failing packet. When called off the UI thread, the
+            /// The close code is byte 5 of the failing packet, its command byte. When called off the UI thread, the
             /// form is marshalled with Invoke before touching controls.
             /// </summary>
             public void OnConnectionFail(Packed pack)
             {
                 if (form.InvokeRequired)
                 {
-                    form.Invoke(new FP112kForm.CloseFormDelegate(form.Close), pack.Data[6]);
+                    form.Invoke(new FP112kForm.CloseFormDelegate(form.Close), pack.Data[5]);
                 }
                 else
                 {
-                    form.Close(pack.Data[6]);
+                    form.Close(pack.Data[5]);
                 }
             }
 

@@ -184,11 +184,11 @@ namespace JalbeTix.Gadjets.FP33
                         case FP33PackedParser.SysFlag.SettingsChanged:
                             messages.Add(FP33Messages.Default.SysFlaSettingsChanged);
                             break;
-                        // The event is raised before the message is added. If that call throws,
-                        // this flag's message is not added.
+                        // The message is added before the event, so it stays even if raising
+                        // the event throws.
                         case FP33PackedParser.SysFlag.Signalisation:
-                            OnSignalsOff();
                             messages.Add(FP33Messages.Default.Signals);
+                            OnSignalsOff();
                             break;
                     }
                 }
@@ -239,11 +239,10 @@ namespace JalbeTix.Gadjets.FP33
                                 OnSysErrorPump();
                             }
                             break;
-                        // As with Signalisation, the event comes first. The message is added only
-                        // if the handler call returns normally.
+                        // As with Signalisation, the message comes first.
                         case FP33PackedParser.SysError.Temper:
-                            OnSysErrorTemper();
                             messages.Add(FP33Messages.Default.SysErTemper);
+                            OnSysErrorTemper();
                             break;
 
                     }

@@ -510,12 +510,9 @@ namespace JalbeTix.Gadjets.FP33{
             {
                 ArrayList data = ReadBlock(ref tail);
 
-                // OnDataStorageFinish can fire here and again after the loop, so handlers may be
-                // called twice.
+                // OnDataStorageFinish fires once, after the loop.
                 if ((lastPackReceive && tail == null) || data == null || data.Count == 0)
                 {
-                    if (OnDataStorageFinishEvent != null)
-                        OnDataStorageFinishEvent();
                     break;
                 }
 

@@ -1,0 +1,632 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using static JalbeTix.MainForm;
+
+namespace JalbeTix.Gadjets.FP33
+{
+    /// <summary>
+    /// Окно ФП33: состояние и диагностика, команды, выбор газа, калибровка и чтение архива
+    /// </summary>
+    public class FP33Form : BaseForm
+    {
+        private delegate void CloseFormDelegate(byte cmd);
+
+        internal System.Windows.Forms.ToolStrip topMenu;
+        private System.Windows.Forms.ToolStripButton refreshToolStripButton;
+        private System.Windows.Forms.ToolStripButton pumpOnToolStripButton;
+        private System.Windows.Forms.ToolStripButton pumpOffToolStripButton;
+        private System.Windows.Forms.ToolStripButton sensorOnToolStripButton;
+        private System.Windows.Forms.ToolStripButton sensorOffToolStripButton;
+        private System.Windows.Forms.ToolStripButton signalsOnToolStripButton;
+        private System.Windows.Forms.ToolStripButton signalsOffToolStripButton;
+        private System.Windows.Forms.ToolStripButton soundTestToolStripButton;
+        private System.Windows.Forms.ToolStripButton timeToolStripButton;
+        private System.Windows.Forms.ToolStripButton powerOffToolStripButton;
+        private System.Windows.Forms.Label lGas;
+        private System.Windows.Forms.ListBox listMessages;
+        private System.Windows.Forms.GroupBox groupBox1;
+        private System.Windows.Forms.GroupBox groupBox2;
+        private System.Windows.Forms.ComboBox cbGas;
+        private System.Windows.Forms.Button bSetGas;
+        private System.Windows.Forms.GroupBox groupBox3;
+        private System.Windows.Forms.NumericUpDown edtValue;
+        private System.Windows.Forms.NumericUpDown edtOxyValue;
+        private System.Windows.Forms.GroupBox groupBox4;
+        private System.Windows.Forms.DateTimePicker dtpFrom;
+        private System.Windows.Forms.DateTimePicker dtpTo;
+        private System.Windows.Forms.Button bReadArchive;
+        private System.Windows.Forms.ListBox listArchive;
+        private System.Windows.Forms.Label lArchiveStatus;
+        private System.Windows.Forms.Button bSaveAlarm;
+        private System.Windows.Forms.Button bSaveOver;
+        private System.Windows.Forms.Button bSaveConc;
+        private System.Windows.Forms.Button bSaveOxyConc;
+        private System.Windows.Forms.Button bSaveAir;
+        private System.Windows.Forms.Button bSaveGas;
+        private System.Windows.Forms.Button bAcceptZero;
+        private FP33 deviceControl;
+        private FP33Form.FP33FormEventsSink eventSink;
+
+        #region Form
+
+        public FP33Form()
+        {
+            InitializeComponent();
+            cbGas.SelectedIndex = 0;
+            dtpFrom.Value = DateTime.Now.AddDays(-1);
+            dtpTo.Value = DateTime.Now;
+        }
+
+        public override aGadjets DeviceControl
+        {
+            get { return this.deviceControl; }
+            set { this.deviceControl = (FP33)value; }
+        }
+
+        private string DeviceTitle
+        {
+            get { return deviceControl.Name + " # " + Convert.ToString(deviceControl.IDH * 256 + deviceControl.IDL); }
+        }
+
+        private void FP33Form_Load(object sender, EventArgs e)
+        {
+            eventSink = new FP33FormEventsSink(this);
+            deviceControl.Advise(eventSink);
+            FP33.OnDataReceive += FP33_OnDataReceive;
+            FP33.OnDataStorageFinish += FP33_OnDataStorageFinish;
+            Text = DeviceTitle;
+            deviceControl.Ping();
+        }
+
+        /// <summary>
+        /// The static handlers are removed, so the device stops calling into a closed form.
+        /// </summary>
+        private void FP33Form_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            deviceControl.Unadvise(eventSink);
+            FP33.OnDataReceive -= FP33_OnDataReceive;
+            FP33.OnDataStorageFinish -= FP33_OnDataStorageFinish;
+        }
+
+        /// <summary>
+        /// Shows the gas and the diagnostics of one status reply of this device.
+        /// </summary>
+        public void OnCommandReceive(FP33PackedParser pack)
+        {
+            if (pack.Headline.Data[3] != deviceControl.IDH ||
+                pack.Headline.Data[4] != deviceControl.IDL)
+                return;
+
+            MainFormControl.Status(StatusType.Connection, DeviceTitle);
+            lGas.Text = "Газ: " + cbGas.Items[(int)pack.Gas < cbGas.Items.Count ? (int)pack.Gas : 0];
+
+            EventImpel data = new EventImpel();
+            data.GetEvents(pack);
+            listMessages.Items.Clear();
+            listMessages.Items.AddRange(data.Messages.ToArray());
+        }
+
+        /// <summary>
+        /// A zero cmd only updates the status text. Any other value asks the user, and the
+        /// connection and form are closed only on Yes.
+        /// </summary>
+        public void Close(byte cmd)
+        {
+            MainFormControl.Status(StatusType.Closed, "Потеряна связь с " + DeviceTitle);
+
+            if ((cmd != 0 &&
+                 MessageBox.Show(this, "Связь с устройством потеряна.\n\rЗакрыть?", "Ошибка",
+                                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes))
+            {
+                deviceControl.CloseConnection();
+                Close();
+            }
+        }
+
+        #endregion
+
+        #region archive
+
+        private void FP33_OnDataReceive(ArrayList ar, DateTime startTime)
+        {
+            foreach (object record in ar)
+            {
+                EventData ev = record as EventData;
+                if (ev != null)
+                    listArchive.Items.Add((ev.TestTime() ? ev.Time.ToString("dd.MM.yyyy HH:mm:ss") : "--") + " " + ev.Description);
+            }
+        }
+
+        private void FP33_OnDataStorageFinish()
+        {
+            lArchiveStatus.Text = "Чтение архива завершено";
+        }
+
+        private void bReadArchive_Click(object sender, EventArgs e)
+        {
+            listArchive.Items.Clear();
+            lArchiveStatus.Text = "Идет чтение архива";
+            base.ChangeProgresBar(3000);
+            deviceControl.DataStorageMode(true);
+            deviceControl.StartDataStorageSession(dtpFrom.Value, dtpTo.Value);
+            deviceControl.DataStorageMode(false);
+            base.ChangeProgresBar(-3000);
+        }
+
+        #endregion
+
+        #region toolstrip events
+
+        private void refreshToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.Ping();
+        }
+
+        private void pumpOnToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.Pump(true);
+        }
+
+        private void pumpOffToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.Pump(false);
+        }
+
+        private void sensorOnToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.TermocatalicSensor(true);
+        }
+
+        private void sensorOffToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.TermocatalicSensor(false);
+        }
+
+        private void signalsOnToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.Signals(true);
+        }
+
+        private void signalsOffToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.Signals(false);
+        }
+
+        private void soundTestToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.Beep();
+        }
+
+        private void timeToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.SynchronizeTime();
+        }
+
+        private void powerOffToolStripButton_Click(object sender, EventArgs e)
+        {
+            deviceControl.Off();
+            deviceControl.CloseConnection();
+            Close();
+        }
+
+        #endregion
+
+        #region calibration
+
+        private void bSetGas_Click(object sender, EventArgs e)
+        {
+            deviceControl.SetGas((FP33PackedParser.ID_Gas)cbGas.SelectedIndex);
+        }
+
+        private void bSaveAlarm_Click(object sender, EventArgs e)
+        {
+            deviceControl.SetThreshold1(Convert.ToDouble(edtValue.Value));
+        }
+
+        private void bSaveOver_Click(object sender, EventArgs e)
+        {
+            deviceControl.SetThreshold2(Convert.ToDouble(edtValue.Value));
+        }
+
+        private void bSaveConc_Click(object sender, EventArgs e)
+        {
+            deviceControl.SetConcetrat(Convert.ToDouble(edtValue.Value));
+        }
+
+        private void bSaveOxyConc_Click(object sender, EventArgs e)
+        {
+            deviceControl.SetOxyConcetrat(Convert.ToDouble(edtValue.Value), Convert.ToDouble(edtOxyValue.Value));
+        }
+
+        private void bSaveAir_Click(object sender, EventArgs e)
+        {
+            deviceControl.SaveAir();
+        }
+
+        private void bSaveGas_Click(object sender, EventArgs e)
+        {
+            deviceControl.SaveGas();
+        }
+
+        private void bAcceptZero_Click(object sender, EventArgs e)
+        {
+            deviceControl.AcceptZero();
+        }
+
+        #endregion
+
+        #region Windows Form Designer generated code
+        private void InitializeComponent()
+        {
+            this.refreshToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.pumpOnToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.pumpOffToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.sensorOnToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.sensorOffToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.signalsOnToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.signalsOffToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.soundTestToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.timeToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.powerOffToolStripButton = new System.Windows.Forms.ToolStripButton();
+            this.lGas = new System.Windows.Forms.Label();
+            this.listMessages = new System.Windows.Forms.ListBox();
+            this.groupBox1 = new System.Windows.Forms.GroupBox();
+            this.groupBox2 = new System.Windows.Forms.GroupBox();
+            this.cbGas = new System.Windows.Forms.ComboBox();
+            this.bSetGas = new System.Windows.Forms.Button();
+            this.groupBox3 = new System.Windows.Forms.GroupBox();
+            this.edtValue = new System.Windows.Forms.NumericUpDown();
+            this.edtOxyValue = new System.Windows.Forms.NumericUpDown();
+            this.groupBox4 = new System.Windows.Forms.GroupBox();
+            this.dtpFrom = new System.Windows.Forms.DateTimePicker();
+            this.dtpTo = new System.Windows.Forms.DateTimePicker();
+            this.bReadArchive = new System.Windows.Forms.Button();
+            this.listArchive = new System.Windows.Forms.ListBox();
+            this.lArchiveStatus = new System.Windows.Forms.Label();
+            this.bSaveAlarm = new System.Windows.Forms.Button();
+            this.bSaveOver = new System.Windows.Forms.Button();
+            this.bSaveConc = new System.Windows.Forms.Button();
+            this.bSaveOxyConc = new System.Windows.Forms.Button();
+            this.bSaveAir = new System.Windows.Forms.Button();
+            this.bSaveGas = new System.Windows.Forms.Button();
+            this.bAcceptZero = new System.Windows.Forms.Button();
+            this.topMenu = new System.Windows.Forms.ToolStrip();
+            this.topMenu.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // topMenu
+            // 
+            this.topMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.refreshToolStripButton,
+            this.pumpOnToolStripButton,
+            this.pumpOffToolStripButton,
+            this.sensorOnToolStripButton,
+            this.sensorOffToolStripButton,
+            this.signalsOnToolStripButton,
+            this.signalsOffToolStripButton,
+            this.soundTestToolStripButton,
+            this.timeToolStripButton,
+            this.powerOffToolStripButton});
+            this.topMenu.Name = "topMenu";
+            // 
+            // refreshToolStripButton
+            // 
+            this.refreshToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.refreshToolStripButton.Name = "refreshToolStripButton";
+            this.refreshToolStripButton.Text = "Обновить данные";
+            this.refreshToolStripButton.Click += new System.EventHandler(this.refreshToolStripButton_Click);
+            // 
+            // pumpOnToolStripButton
+            // 
+            this.pumpOnToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.pumpOnToolStripButton.Name = "pumpOnToolStripButton";
+            this.pumpOnToolStripButton.Text = "Включить насос";
+            this.pumpOnToolStripButton.Click += new System.EventHandler(this.pumpOnToolStripButton_Click);
+            // 
+            // pumpOffToolStripButton
+            // 
+            this.pumpOffToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.pumpOffToolStripButton.Name = "pumpOffToolStripButton";
+            this.pumpOffToolStripButton.Text = "Выключить насос";
+            this.pumpOffToolStripButton.Click += new System.EventHandler(this.pumpOffToolStripButton_Click);
+            // 
+            // sensorOnToolStripButton
+            // 
+            this.sensorOnToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.sensorOnToolStripButton.Name = "sensorOnToolStripButton";
+            this.sensorOnToolStripButton.Text = "Включить датчик";
+            this.sensorOnToolStripButton.Click += new System.EventHandler(this.sensorOnToolStripButton_Click);
+            // 
+            // sensorOffToolStripButton
+            // 
+            this.sensorOffToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.sensorOffToolStripButton.Name = "sensorOffToolStripButton";
+            this.sensorOffToolStripButton.Text = "Выключить датчик";
+            this.sensorOffToolStripButton.Click += new System.EventHandler(this.sensorOffToolStripButton_Click);
+            // 
+            // signalsOnToolStripButton
+            // 
+            this.signalsOnToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.signalsOnToolStripButton.Name = "signalsOnToolStripButton";
+            this.signalsOnToolStripButton.Text = "Включить сигнализацию";
+            this.signalsOnToolStripButton.Click += new System.EventHandler(this.signalsOnToolStripButton_Click);
+            // 
+            // signalsOffToolStripButton
+            // 
+            this.signalsOffToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.signalsOffToolStripButton.Name = "signalsOffToolStripButton";
+            this.signalsOffToolStripButton.Text = "Выключить сигнализацию";
+            this.signalsOffToolStripButton.Click += new System.EventHandler(this.signalsOffToolStripButton_Click);
+            // 
+            // soundTestToolStripButton
+            // 
+            this.soundTestToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.soundTestToolStripButton.Name = "soundTestToolStripButton";
+            this.soundTestToolStripButton.Text = "Гудок";
+            this.soundTestToolStripButton.Click += new System.EventHandler(this.soundTestToolStripButton_Click);
+            // 
+            // timeToolStripButton
+            // 
+            this.timeToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.timeToolStripButton.Name = "timeToolStripButton";
+            this.timeToolStripButton.Text = "Синхронизировать время";
+            this.timeToolStripButton.Click += new System.EventHandler(this.timeToolStripButton_Click);
+            // 
+            // powerOffToolStripButton
+            // 
+            this.powerOffToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.powerOffToolStripButton.Name = "powerOffToolStripButton";
+            this.powerOffToolStripButton.Text = "Выключение прибора";
+            this.powerOffToolStripButton.Click += new System.EventHandler(this.powerOffToolStripButton_Click);
+            // 
+            // groupBox1
+            // 
+            this.groupBox1.Location = new System.Drawing.Point(4, 32);
+            this.groupBox1.Name = "groupBox1";
+            this.groupBox1.Size = new System.Drawing.Size(300, 200);
+            this.groupBox1.Controls.Add(this.lGas);
+            this.groupBox1.Controls.Add(this.listMessages);
+            this.groupBox1.Text = "Состояние";
+            // 
+            // lGas
+            // 
+            this.lGas.Location = new System.Drawing.Point(8, 20);
+            this.lGas.Name = "lGas";
+            this.lGas.Size = new System.Drawing.Size(284, 18);
+            this.lGas.Text = "Газ: -";
+            // 
+            // listMessages
+            // 
+            this.listMessages.Location = new System.Drawing.Point(8, 42);
+            this.listMessages.Name = "listMessages";
+            this.listMessages.Size = new System.Drawing.Size(284, 150);
+
+            // 
+            // groupBox2
+            // 
+            this.groupBox2.Location = new System.Drawing.Point(4, 236);
+            this.groupBox2.Name = "groupBox2";
+            this.groupBox2.Size = new System.Drawing.Size(300, 56);
+            this.groupBox2.Controls.Add(this.cbGas);
+            this.groupBox2.Controls.Add(this.bSetGas);
+            this.groupBox2.Text = "Измеряемый газ";
+            // 
+            // cbGas
+            // 
+            this.cbGas.Location = new System.Drawing.Point(8, 22);
+            this.cbGas.Name = "cbGas";
+            this.cbGas.Size = new System.Drawing.Size(180, 21);
+            this.cbGas.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbGas.Items.AddRange(new object[] {
+            "Не выбран",
+            "Метан",
+            "Пропан",
+            "Кислород",
+            "Монооксид углерода"});
+            // 
+            // bSetGas
+            // 
+            this.bSetGas.Location = new System.Drawing.Point(196, 21);
+            this.bSetGas.Name = "bSetGas";
+            this.bSetGas.Size = new System.Drawing.Size(96, 23);
+            this.bSetGas.Text = "Выбрать";
+            this.bSetGas.Click += new System.EventHandler(this.bSetGas_Click);
+            // 
+            // groupBox3
+            // 
+            this.groupBox3.Location = new System.Drawing.Point(4, 296);
+            this.groupBox3.Name = "groupBox3";
+            this.groupBox3.Size = new System.Drawing.Size(300, 140);
+            this.groupBox3.Controls.Add(this.edtValue);
+            this.groupBox3.Controls.Add(this.edtOxyValue);
+            this.groupBox3.Controls.Add(this.bSaveAlarm);
+            this.groupBox3.Controls.Add(this.bSaveOver);
+            this.groupBox3.Controls.Add(this.bSaveConc);
+            this.groupBox3.Controls.Add(this.bSaveOxyConc);
+            this.groupBox3.Controls.Add(this.bSaveAir);
+            this.groupBox3.Controls.Add(this.bSaveGas);
+            this.groupBox3.Controls.Add(this.bAcceptZero);
+            this.groupBox3.Text = "Калибровка";
+            // 
+            // edtValue
+            // 
+            this.edtValue.Location = new System.Drawing.Point(8, 22);
+            this.edtValue.Name = "edtValue";
+            this.edtValue.Size = new System.Drawing.Size(136, 20);
+            this.edtValue.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
+            // 
+            // edtOxyValue
+            // 
+            this.edtOxyValue.Location = new System.Drawing.Point(156, 22);
+            this.edtOxyValue.Name = "edtOxyValue";
+            this.edtOxyValue.Size = new System.Drawing.Size(136, 20);
+            this.edtOxyValue.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
+            // 
+            // bSaveAlarm
+            // 
+            this.bSaveAlarm.Location = new System.Drawing.Point(8, 50);
+            this.bSaveAlarm.Name = "bSaveAlarm";
+            this.bSaveAlarm.Size = new System.Drawing.Size(92, 24);
+            this.bSaveAlarm.Text = "Порог 1";
+            this.bSaveAlarm.Click += new System.EventHandler(this.bSaveAlarm_Click);
+            // 
+            // bSaveOver
+            // 
+            this.bSaveOver.Location = new System.Drawing.Point(104, 50);
+            this.bSaveOver.Name = "bSaveOver";
+            this.bSaveOver.Size = new System.Drawing.Size(92, 24);
+            this.bSaveOver.Text = "Порог 2";
+            this.bSaveOver.Click += new System.EventHandler(this.bSaveOver_Click);
+            // 
+            // bSaveConc
+            // 
+            this.bSaveConc.Location = new System.Drawing.Point(200, 50);
+            this.bSaveConc.Name = "bSaveConc";
+            this.bSaveConc.Size = new System.Drawing.Size(92, 24);
+            this.bSaveConc.Text = "Концентрация";
+            this.bSaveConc.Click += new System.EventHandler(this.bSaveConc_Click);
+            // 
+            // bSaveOxyConc
+            // 
+            this.bSaveOxyConc.Location = new System.Drawing.Point(8, 78);
+            this.bSaveOxyConc.Name = "bSaveOxyConc";
+            this.bSaveOxyConc.Size = new System.Drawing.Size(92, 24);
+            this.bSaveOxyConc.Text = "Концентрация O2";
+            this.bSaveOxyConc.Click += new System.EventHandler(this.bSaveOxyConc_Click);
+            // 
+            // bSaveAir
+            // 
+            this.bSaveAir.Location = new System.Drawing.Point(104, 78);
+            this.bSaveAir.Name = "bSaveAir";
+            this.bSaveAir.Size = new System.Drawing.Size(92, 24);
+            this.bSaveAir.Text = "Воздух";
+            this.bSaveAir.Click += new System.EventHandler(this.bSaveAir_Click);
+            // 
+            // bSaveGas
+            // 
+            this.bSaveGas.Location = new System.Drawing.Point(200, 78);
+            this.bSaveGas.Name = "bSaveGas";
+            this.bSaveGas.Size = new System.Drawing.Size(92, 24);
+            this.bSaveGas.Text = "Смесь";
+            this.bSaveGas.Click += new System.EventHandler(this.bSaveGas_Click);
+            // 
+            // bAcceptZero
+            // 
+            this.bAcceptZero.Location = new System.Drawing.Point(8, 106);
+            this.bAcceptZero.Name = "bAcceptZero";
+            this.bAcceptZero.Size = new System.Drawing.Size(92, 24);
+            this.bAcceptZero.Text = "Ноль";
+            this.bAcceptZero.Click += new System.EventHandler(this.bAcceptZero_Click);
+            // 
+            // groupBox4
+            // 
+            this.groupBox4.Location = new System.Drawing.Point(308, 32);
+            this.groupBox4.Name = "groupBox4";
+            this.groupBox4.Size = new System.Drawing.Size(320, 404);
+            this.groupBox4.Controls.Add(this.dtpFrom);
+            this.groupBox4.Controls.Add(this.dtpTo);
+            this.groupBox4.Controls.Add(this.bReadArchive);
+            this.groupBox4.Controls.Add(this.listArchive);
+            this.groupBox4.Controls.Add(this.lArchiveStatus);
+            this.groupBox4.Text = "Архив";
+            // 
+            // dtpFrom
+            // 
+            this.dtpFrom.Location = new System.Drawing.Point(8, 20);
+            this.dtpFrom.Name = "dtpFrom";
+            this.dtpFrom.Size = new System.Drawing.Size(200, 20);
+            this.dtpFrom.CustomFormat = "dd.MM.yyyy HH:mm";
+            this.dtpFrom.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+            // 
+            // dtpTo
+            // 
+            this.dtpTo.Location = new System.Drawing.Point(8, 46);
+            this.dtpTo.Name = "dtpTo";
+            this.dtpTo.Size = new System.Drawing.Size(200, 20);
+            this.dtpTo.CustomFormat = "dd.MM.yyyy HH:mm";
+            this.dtpTo.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+            // 
+            // bReadArchive
+            // 
+            this.bReadArchive.Location = new System.Drawing.Point(216, 19);
+            this.bReadArchive.Name = "bReadArchive";
+            this.bReadArchive.Size = new System.Drawing.Size(96, 47);
+            this.bReadArchive.Text = "Считать архив";
+            this.bReadArchive.Click += new System.EventHandler(this.bReadArchive_Click);
+            // 
+            // listArchive
+            // 
+            this.listArchive.Location = new System.Drawing.Point(8, 74);
+            this.listArchive.Name = "listArchive";
+            this.listArchive.Size = new System.Drawing.Size(304, 300);
+
+            // 
+            // lArchiveStatus
+            // 
+            this.lArchiveStatus.Location = new System.Drawing.Point(8, 378);
+            this.lArchiveStatus.Name = "lArchiveStatus";
+            this.lArchiveStatus.Size = new System.Drawing.Size(304, 18);
+
+            // 
+            // FP33Form
+            // 
+            this.ClientSize = new System.Drawing.Size(632, 440);
+            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.groupBox2);
+            this.Controls.Add(this.groupBox3);
+            this.Controls.Add(this.groupBox4);
+            this.Controls.Add(this.topMenu);
+            this.Name = "FP33Form";
+            this.Text = "ФП33";
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FP33Form_FormClosed);
+            this.Load += new System.EventHandler(this.FP33Form_Load);
+            this.topMenu.ResumeLayout(false);
+            this.topMenu.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+        #endregion
+
+        private class FP33FormEventsSink : iGadjetsEvents
+        {
+            private FP33Form form;
+
+            public FP33FormEventsSink(FP33Form form)
+            {
+                this.form = form;
+            }
+
+            /// <summary>
+            /// The close code is the command byte (5) of the failing packet.
+            /// </summary>
+            public void OnConnectionFail(Packed pack)
+            {
+                if (form.InvokeRequired)
+                    form.Invoke(new FP33Form.CloseFormDelegate(form.Close), pack.Data[5]);
+                else
+                    form.Close(pack.Data[5]);
+            }
+
+            public void OnDataReceive(Packed pack)
+            {
+                form.OnCommandReceive(new FP33PackedParser(pack));
+            }
+
+            public byte IdH
+            {
+                get { return form.deviceControl.IDH; }
+            }
+
+            public byte IdL
+            {
+                get { return form.deviceControl.IDL; }
+            }
+
+            public byte Type
+            {
+                get { return form.deviceControl.Type; }
+            }
+        }
+    }
+}
