@@ -12,6 +12,6 @@ mono "$root/bin/IrdaSim/IrdaSim.exe" --com /dev/ttyUSB$n --device fp112k --id 30
 com=$!
 mono "$root/bin/IrdaSim/IrdaSim.exe" --usb COM3 --device fp33 --id 300 &
 usb=$!
-trap 'kill -INT $com $usb 2>/dev/null; wait' EXIT
+trap 'kill $com $usb 2>/dev/null; wait' EXIT
 while [ ! -L /dev/ttyUSB$n ] || [ ! -L COM3 ]; do sleep 0.2; done
 MONO_IOMAP=all MONO_HELP_VIEWER=xchm LD_PRELOAD="$root/bin/ptyshim.so" mono JalbeTix.exe

@@ -4,12 +4,14 @@
 //   --usb LINK  the USB adapter: echoes every chunk that is not a device frame (command mode);
 //   --device fp33|fp112k, --id N  the detector that answers device frames (11 bytes, 0D 0A,
 //   valid XOR) addressed to it or to all (type and ID 0).
-// Prints one line when the link is ready; ends on Ctrl+C / SIGINT, removing the link.
+// Prints one line when the link is ready; ends on SIGINT or SIGTERM, removing the link.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
+using Mono.Unix;
+using Mono.Unix.Native;
 
 namespace IrdaSim
 {
@@ -40,7 +42,7 @@ namespace IrdaSim
         [DllImport("libc")] static extern IntPtr read(int fd, byte[] buf, IntPtr count);
         [DllImport("libc")] static extern IntPtr write(int fd, byte[] buf, IntPtr count);
 
-        static volatile bool stop;
+        static readonly UnixSignal[] stopSignals = { new UnixSignal(Signum.SIGINT), new UnixSignal(Signum.SIGTERM) };
 
         static int Main(string[] args)
         {
@@ -81,7 +83,6 @@ namespace IrdaSim
                 Console.Error.WriteLine("cannot link " + link);
                 return 1;
             }
-            Console.CancelKeyPress += (o, e) => { e.Cancel = true; stop = true; };
             Console.WriteLine((usb ? "usb" : "com") + " adapter with " + device + " ready at " + link);
 
             try
@@ -101,7 +102,7 @@ namespace IrdaSim
             byte[] buf = new byte[4096];
             List<byte> frame = new List<byte>();
             PollFd pfd = new PollFd { fd = master, events = POLLIN };
-            while (!stop)
+            while (!stopSignals[0].IsSet && !stopSignals[1].IsSet)
             {
                 pfd.revents = 0;
                 poll(ref pfd, 1, 20);

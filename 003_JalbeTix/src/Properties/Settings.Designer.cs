@@ -52,7 +52,7 @@ namespace JalbeTix.Properties
         /// </summary>
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("dist\\")]
+        [global::System.Configuration.DefaultSettingValueAttribute("dist/")]
         public string UpdateUrl
         {
             get { return ((string)(this["UpdateUrl"])); }

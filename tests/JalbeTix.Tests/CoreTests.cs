@@ -1,0 +1,128 @@
+using System;
+using System.IO;
+using System.Linq;
+using JalbeTix.Gadjets.FP33;
+using JalbeTix.Modules;
+using JalbeTix.Properties;
+using Xunit;
+
+namespace JalbeTix.Tests
+{
+    public class CoreTests
+    {
+        private static readonly string Root = AppDomain.CurrentDomain.BaseDirectory;
+
+        [Fact]
+        public void Start_without_adapters_ends_the_search_in_not_found()
+        {
+            using (RunningProgram program = new RunningProgram())
+            {
+                program.WaitFor(() => ((System.Windows.Forms.ToolStripStatusLabel)RunningProgram.Field(program.Form, "mainToolMsgTxt")).Text == "Адаптер(ы) не найден(ы)", 60);
+                Assert.Equal(0, program.Form.connector.Count);
+            }
+        }
+
+        [Fact]
+        public void Install_stages_the_module_and_ApplyChanges_moves_it_into_modules()
+        {
+            ModulesManager mm = new ModulesManager();
+            Assert.True(mm.GetAvalibleModules());
+            Module fp33 = mm.Avalible.Single(m => m.Name == "JalbeTixGadjetsFP33");
+
+            mm.RemoveModule(fp33);
+            ModulesManager.ApplyChanges();
+            Assert.DoesNotContain(mm.Installed, m => m.Name == "JalbeTixGadjetsFP33");
+            Assert.False(Directory.Exists(Path.Combine(Root, "modules", "JalbeTixGadjetsFP33")));
+
+            Assert.True(mm.InstallModule(fp33));
+            Assert.True(File.Exists(Path.Combine(Root, "updates", "JalbeTixGadjetsFP33", "JalbeTixGadjetsFP33.dll")));
+            Assert.Contains(mm.Installed, m => m.Name == "JalbeTixGadjetsFP33" && m.Namespase == "JalbeTix.Gadjets.FP33.FP33");
+
+            ModulesManager.ApplyChanges();
+            Assert.False(Directory.Exists(Path.Combine(Root, "updates")));
+            Assert.True(File.Exists(mm.Installed.Single(m => m.Name == "JalbeTixGadjetsFP33").FullPath));
+        }
+
+        [Fact]
+        public void A_missing_module_folder_is_refused_and_a_missing_updates_list_is_empty()
+        {
+            ModulesManager mm = new ModulesManager();
+            Assert.False(mm.InstallModule(new Module("Nothing", "1.0", "", "dist\\Nothing", "Nothing.Nothing")));
+            mm.GetInstalledModules();
+            Assert.DoesNotContain(mm.Installed, m => m.Name == "Nothing");
+
+            string url = Settings.Default.UpdateUrl;
+            try
+            {
+                Settings.Default.UpdateUrl = "nowhere\\";
+                Assert.True(mm.GetAvalibleModules());
+                Assert.Empty(mm.Avalible);
+            }
+            finally
+            {
+                Settings.Default.UpdateUrl = url;
+            }
+        }
+
+        [Fact]
+        public void Settings_are_saved_and_read_back()
+        {
+            // As the settings dialog does: all four are read, set and saved.
+            Settings s = Settings.Default;
+            object[] before = { s.RepeatNum, s.DelayUp, s.DefaultDelay, s.UpdateUrl };
+            try
+            {
+                s.RepeatNum = 5;
+                s.DelayUp = 200;
+                s.DefaultDelay = 70;
+                s.UpdateUrl = "other/";
+                s.Save();
+                s.DefaultDelay = 0;
+                s.Reload();
+                Assert.Equal(new object[] { 5, 200, 70, "other/" }, new object[] { s.RepeatNum, s.DelayUp, s.DefaultDelay, s.UpdateUrl });
+            }
+            finally
+            {
+                s.RepeatNum = (int)before[0];
+                s.DelayUp = (int)before[1];
+                s.DefaultDelay = (int)before[2];
+                s.UpdateUrl = (string)before[3];
+                s.Save();
+            }
+        }
+
+        [Fact]
+        public void Packed_checksum_and_compare_rules()
+        {
+            Packed p = new Packed(new byte[] { 0x0D, 0x0A, 0x33 });
+            Assert.Equal(0x0D ^ 0x0A ^ 0x33, p.AddXor());
+            Assert.True(p.IsValid);
+            p.Data[2] = 0x12;
+            Assert.False(p.IsValid);
+            Assert.False(new Packed(new byte[] { 5 }).IsValid);
+
+            Packed a = new Packed(new byte[] { 1, 2, 3 });
+            Assert.Equal(Packed.CompareVal.OK, a.Compare(new Packed(new byte[] { 1, 2, 3 })));
+            Assert.Equal(Packed.CompareVal.NO, a.Compare(new Packed(new byte[] { 1, 2 })));
+            Assert.Equal(Packed.CompareVal.NO, a.Compare(new Packed(new byte[] { 1, 2, 3, 4 })));
+            Assert.Equal(Packed.CompareVal.NO, a.Compare(new Packed(new byte[] { 1, 9, 3 })));
+        }
+
+        [Fact]
+        public void EventData_decodes_its_time_and_rejects_invalid_dates()
+        {
+            DateTime t = new DateTime(2026, 12, 14, 10, 20, 30);
+            uint bits = (uint)t.Second | (uint)t.Minute << 6 | (uint)t.Hour << 12 | (uint)t.Day << 17 | (uint)t.Month << 22 | (uint)(t.Year - 2000) << 26;
+            EventData ev = new EventData(new byte[] { 0x80, (byte)(bits >> 24), (byte)(bits >> 16), (byte)(bits >> 8), (byte)bits });
+            Assert.True(ev.TestTime());
+            Assert.Equal(t, ev.Time);
+            Assert.Equal(0, ev.DescriptionCod);
+            Assert.Equal("прибор включен", ev.Description);
+
+            // Month 0 and 31 February.
+            Assert.False(new EventData(new byte[] { 0x81, (byte)(26 << 2), 0x02, 0, 0 }).TestTime());
+            uint feb31 = 2u << 22 | 31u << 17 | 26u << 26;
+            Assert.False(new EventData(new byte[] { 0x81, (byte)(feb31 >> 24), (byte)(feb31 >> 16), 0, 0 }).TestTime());
+        }
+    }
+}
