@@ -10,7 +10,7 @@ namespace JalbeTix.Tests
     /// <summary>
     /// One IrdaSim stand-in on a pty; ended and unlinked on Dispose.
     /// </summary>
-    sealed class Sim : IDisposable
+    public sealed class Sim : IDisposable
     {
         private readonly Process process;
         public readonly string Link;
@@ -52,7 +52,7 @@ namespace JalbeTix.Tests
     /// <summary>
     /// The program's main window, run on a thread of its own as Program.Main runs it.
     /// </summary>
-    sealed class RunningProgram : IDisposable
+    public sealed class RunningProgram : IDisposable
     {
         public readonly MainForm Form;
         private readonly Thread ui;
