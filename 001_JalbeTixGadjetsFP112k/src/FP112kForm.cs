@@ -1636,11 +1636,21 @@ namespace JalbeTix.Gadjets.FP112k
         }
 
         /// <summary>
-        /// This unregisters the sink so the device stops calling into a closed form.
+        /// This unregisters the sink and the static EventImpel handlers so the device stops
+        /// calling into a closed form.
         /// </summary>
         private void FP112kForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             deviceControl.Unadvise(eventSink);
+            EventImpel.OnChardingMode -= EventImpel_OnChardingMode;
+            EventImpel.OnGasMethane -= EventImpel_OnGasMethane;
+            EventImpel.OnGasNoneSelected -= EventImpel_OnGasNoneSelected;
+            EventImpel.OnGasPropane -= EventImpel_OnGasPropane;
+            EventImpel.OnPump -= EventImpel_OnPump;
+            EventImpel.OnSensorOff -= EventImpel_OnSensorOff;
+            EventImpel.OnSensorOn -= EventImpel_OnSensorOn;
+            EventImpel.OnThreshold1 -= EventImpel_OnThreshold1;
+            EventImpel.OnThreshold2 -= EventImpel_OnThreshold2;
         }
 
         private class FP112kFormEventsSink : iGadjetsEvents

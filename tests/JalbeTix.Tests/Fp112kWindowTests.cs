@@ -20,8 +20,7 @@ namespace JalbeTix.Tests
         {
             Sim = new Sim("com", Sim.FreeTtyUsb(), "fp112k", 301);
             Program = new RunningProgram();
-            Program.WaitFor(() => Program.Form.MdiChildren.Length > 0, 60);
-            Window = Program.Child("FP112k");
+            Window = Program.WaitForDeviceWindow("FP112k");
             Program.WaitFor(() => Program.Text(Window, "lUpit") != "0");
         }
 

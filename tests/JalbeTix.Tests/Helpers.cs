@@ -103,6 +103,16 @@ namespace JalbeTix.Tests
             }
         }
 
+        /// <summary>
+        /// Waits until the adapter search has opened a device window and ended: its progress is
+        /// back at zero after its last status.
+        /// </summary>
+        public Form WaitForDeviceWindow(string name)
+        {
+            WaitFor(() => Form.MdiChildren.Length > 0 && ((ToolStripProgressBar)Field(Form, "mailToolProgress")).Value == 0, 60);
+            return Child(name);
+        }
+
         public Form Child(string name)
         {
             return OnUi(() => Array.Find(Form.MdiChildren, c => c.Name == name));

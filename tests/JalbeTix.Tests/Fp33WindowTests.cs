@@ -1,0 +1,97 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace JalbeTix.Tests
+{
+    /// <summary>
+    /// The program with a USB adapter stand-in and ФП33 in front of it; the device search opens
+    /// the window.
+    /// </summary>
+    public sealed class Fp33Program : IDisposable
+    {
+        public readonly Sim Sim;
+        public readonly RunningProgram Program;
+        public readonly Form Window;
+
+        public Fp33Program()
+        {
+            Sim = new Sim("usb", "COM9", "fp33", 300);
+            Program = new RunningProgram();
+            Window = Program.WaitForDeviceWindow("FP33");
+            Program.WaitFor(() => Program.Text(Window, "lGas") != "Газ: -");
+        }
+
+        public string[] Messages
+        {
+            get { return Program.OnUi(() => ((ListBox)RunningProgram.Field(Window, "listMessages")).Items.Cast<string>().ToArray()); }
+        }
+
+        public void Dispose()
+        {
+            Program.Dispose();
+            Sim.Dispose();
+        }
+    }
+
+    public class Fp33WindowTests : IClassFixture<Fp33Program>
+    {
+        private readonly Fp33Program p;
+
+        public Fp33WindowTests(Fp33Program p)
+        {
+            this.p = p;
+        }
+
+        [Fact]
+        public void Status_and_messages_follow_the_buttons()
+        {
+            Assert.Equal("ФП33 # 300", p.Program.StatusText);
+            p.Program.ClickAndWait(p.Window, "signalsOffToolStripButton");
+            Assert.Contains("Сигнализация отключена", p.Messages);
+            p.Program.ClickAndWait(p.Window, "signalsOnToolStripButton");
+            Assert.DoesNotContain("Сигнализация отключена", p.Messages);
+            foreach (string button in new[] { "pumpOnToolStripButton", "sensorOffToolStripButton", "soundTestToolStripButton", "timeToolStripButton", "refreshToolStripButton" })
+                p.Program.ClickAndWait(p.Window, button);
+            Assert.Equal("ФП33 # 300", p.Program.StatusText);
+        }
+
+        [Fact]
+        public void Gas_selection_and_calibration_come_back_in_the_status()
+        {
+            p.Program.OnUi(() => ((ComboBox)RunningProgram.Field(p.Window, "cbGas")).SelectedIndex = 2);
+            p.Program.ClickAndWait(p.Window, "bSetGas");
+            Assert.Equal("Газ: Пропан", p.Program.Text(p.Window, "lGas"));
+            Assert.DoesNotContain("Газ не выбран", p.Messages);
+            p.Program.ClickAndWait(p.Window, "bSaveAlarm");
+            Assert.Contains("Настройки прибора изменены", p.Messages);
+        }
+
+        [Fact]
+        public void The_archive_lists_the_events_of_the_range()
+        {
+            ListBox archive = (ListBox)RunningProgram.Field(p.Window, "listArchive");
+            p.Program.OnUi(() =>
+            {
+                ((DateTimePicker)RunningProgram.Field(p.Window, "dtpFrom")).Value = DateTime.Now.AddHours(-3);
+                ((DateTimePicker)RunningProgram.Field(p.Window, "dtpTo")).Value = DateTime.Now.AddMinutes(1);
+            });
+            p.Program.ClickAndWait(p.Window, "bReadArchive");
+            Assert.Equal("Чтение архива завершено", p.Program.Text(p.Window, "lArchiveStatus"));
+            string[] lines = p.Program.OnUi(() => archive.Items.Cast<string>().ToArray());
+            Assert.Equal(6, lines.Length);
+            Assert.EndsWith("прибор включен", lines[0]);
+            Assert.EndsWith("прибор выключен", lines[2]);
+
+            p.Program.OnUi(() =>
+            {
+                ((DateTimePicker)RunningProgram.Field(p.Window, "dtpFrom")).Value = new DateTime(2001, 1, 1);
+                ((DateTimePicker)RunningProgram.Field(p.Window, "dtpTo")).Value = new DateTime(2001, 1, 2);
+            });
+            p.Program.ClickAndWait(p.Window, "bReadArchive");
+            Assert.Equal(0, p.Program.OnUi(() => archive.Items.Count));
+            Assert.Equal("Чтение архива завершено", p.Program.Text(p.Window, "lArchiveStatus"));
+        }
+    }
+}
