@@ -510,8 +510,9 @@ namespace JalbeTix.Gadjets.FP33{
             {
                 ArrayList data = ReadBlock(ref tail);
 
-                // OnDataStorageFinish fires once, after the loop.
-                if ((lastPackReceive && tail == null) || data == null || data.Count == 0)
+                // The last block is handled like the others; the loop condition ends the session
+                // after it, and OnDataStorageFinish fires once, after the loop.
+                if (data == null || data.Count == 0)
                 {
                     break;
                 }

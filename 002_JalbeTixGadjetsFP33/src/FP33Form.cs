@@ -308,55 +308,56 @@ namespace JalbeTix.Gadjets.FP33
             this.soundTestToolStripButton,
             this.timeToolStripButton,
             this.powerOffToolStripButton});
+            this.topMenu.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             this.topMenu.Name = "topMenu";
             // 
             // refreshToolStripButton
             // 
             this.refreshToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.refreshToolStripButton.Name = "refreshToolStripButton";
-            this.refreshToolStripButton.Text = "Обновить данные";
+            this.refreshToolStripButton.Text = "Обновить";
             this.refreshToolStripButton.Click += new System.EventHandler(this.refreshToolStripButton_Click);
             // 
             // pumpOnToolStripButton
             // 
             this.pumpOnToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.pumpOnToolStripButton.Name = "pumpOnToolStripButton";
-            this.pumpOnToolStripButton.Text = "Включить насос";
+            this.pumpOnToolStripButton.Text = "Насос вкл.";
             this.pumpOnToolStripButton.Click += new System.EventHandler(this.pumpOnToolStripButton_Click);
             // 
             // pumpOffToolStripButton
             // 
             this.pumpOffToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.pumpOffToolStripButton.Name = "pumpOffToolStripButton";
-            this.pumpOffToolStripButton.Text = "Выключить насос";
+            this.pumpOffToolStripButton.Text = "Насос выкл.";
             this.pumpOffToolStripButton.Click += new System.EventHandler(this.pumpOffToolStripButton_Click);
             // 
             // sensorOnToolStripButton
             // 
             this.sensorOnToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.sensorOnToolStripButton.Name = "sensorOnToolStripButton";
-            this.sensorOnToolStripButton.Text = "Включить датчик";
+            this.sensorOnToolStripButton.Text = "Датчик вкл.";
             this.sensorOnToolStripButton.Click += new System.EventHandler(this.sensorOnToolStripButton_Click);
             // 
             // sensorOffToolStripButton
             // 
             this.sensorOffToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.sensorOffToolStripButton.Name = "sensorOffToolStripButton";
-            this.sensorOffToolStripButton.Text = "Выключить датчик";
+            this.sensorOffToolStripButton.Text = "Датчик выкл.";
             this.sensorOffToolStripButton.Click += new System.EventHandler(this.sensorOffToolStripButton_Click);
             // 
             // signalsOnToolStripButton
             // 
             this.signalsOnToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.signalsOnToolStripButton.Name = "signalsOnToolStripButton";
-            this.signalsOnToolStripButton.Text = "Включить сигнализацию";
+            this.signalsOnToolStripButton.Text = "Сигнализация вкл.";
             this.signalsOnToolStripButton.Click += new System.EventHandler(this.signalsOnToolStripButton_Click);
             // 
             // signalsOffToolStripButton
             // 
             this.signalsOffToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.signalsOffToolStripButton.Name = "signalsOffToolStripButton";
-            this.signalsOffToolStripButton.Text = "Выключить сигнализацию";
+            this.signalsOffToolStripButton.Text = "Сигнализация выкл.";
             this.signalsOffToolStripButton.Click += new System.EventHandler(this.signalsOffToolStripButton_Click);
             // 
             // soundTestToolStripButton
@@ -370,7 +371,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             this.timeToolStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.timeToolStripButton.Name = "timeToolStripButton";
-            this.timeToolStripButton.Text = "Синхронизировать время";
+            this.timeToolStripButton.Text = "Синхр. время";
             this.timeToolStripButton.Click += new System.EventHandler(this.timeToolStripButton_Click);
             // 
             // powerOffToolStripButton
@@ -382,7 +383,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             // groupBox1
             // 
-            this.groupBox1.Location = new System.Drawing.Point(4, 32);
+            this.groupBox1.Location = new System.Drawing.Point(4, 60);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new System.Drawing.Size(300, 200);
             this.groupBox1.Controls.Add(this.lGas);
@@ -405,7 +406,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             // groupBox2
             // 
-            this.groupBox2.Location = new System.Drawing.Point(4, 236);
+            this.groupBox2.Location = new System.Drawing.Point(4, 264);
             this.groupBox2.Name = "groupBox2";
             this.groupBox2.Size = new System.Drawing.Size(300, 56);
             this.groupBox2.Controls.Add(this.cbGas);
@@ -435,7 +436,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             // groupBox3
             // 
-            this.groupBox3.Location = new System.Drawing.Point(4, 296);
+            this.groupBox3.Location = new System.Drawing.Point(4, 324);
             this.groupBox3.Name = "groupBox3";
             this.groupBox3.Size = new System.Drawing.Size(300, 140);
             this.groupBox3.Controls.Add(this.edtValue);
@@ -492,7 +493,7 @@ namespace JalbeTix.Gadjets.FP33
             this.bSaveOxyConc.Location = new System.Drawing.Point(8, 78);
             this.bSaveOxyConc.Name = "bSaveOxyConc";
             this.bSaveOxyConc.Size = new System.Drawing.Size(92, 24);
-            this.bSaveOxyConc.Text = "Концентрация O2";
+            this.bSaveOxyConc.Text = "Конц. O2";
             this.bSaveOxyConc.Click += new System.EventHandler(this.bSaveOxyConc_Click);
             // 
             // bSaveAir
@@ -521,7 +522,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             // groupBox4
             // 
-            this.groupBox4.Location = new System.Drawing.Point(308, 32);
+            this.groupBox4.Location = new System.Drawing.Point(308, 60);
             this.groupBox4.Name = "groupBox4";
             this.groupBox4.Size = new System.Drawing.Size(320, 404);
             this.groupBox4.Controls.Add(this.dtpFrom);
@@ -571,7 +572,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             // FP33Form
             // 
-            this.ClientSize = new System.Drawing.Size(632, 440);
+            this.ClientSize = new System.Drawing.Size(632, 468);
             this.Controls.Add(this.groupBox1);
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.groupBox3);

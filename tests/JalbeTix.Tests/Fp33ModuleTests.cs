@@ -130,6 +130,11 @@ namespace JalbeTix.Tests
             Assert.Single(blocks);
             Assert.Equal(new byte[] { 7, 1 }, Events(blocks[0]).Select(e => e.DescriptionCod));
 
+            // The whole log: the oldest session too.
+            blocks = ReadArchive(now.AddDays(-1), now, out finished);
+            Assert.Equal(1, finished);
+            Assert.Equal(4, blocks.Count);
+
             blocks = ReadArchive(new DateTime(2001, 1, 1), new DateTime(2001, 1, 2), out finished);
             Assert.Equal(1, finished);
             Assert.Empty(blocks);

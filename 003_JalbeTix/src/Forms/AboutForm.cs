@@ -14,7 +14,7 @@ namespace JalbeTix.Forms
         public AboutForm()
         {
             InitializeComponent();
-            versionLabel.Text = "Версия " + Application.ProductVersion;
+            versionLabel.Text = "Версия " + typeof(AboutForm).Assembly.GetName().Version;
         }
 
         #region Windows Form Designer generated code
