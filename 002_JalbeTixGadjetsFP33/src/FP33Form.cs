@@ -23,6 +23,7 @@ namespace JalbeTix.Gadjets.FP33
         private System.Windows.Forms.ToolStripButton soundTestToolStripButton;
         private System.Windows.Forms.ToolStripButton timeToolStripButton;
         private System.Windows.Forms.ToolStripButton powerOffToolStripButton;
+        private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label lGas;
         private System.Windows.Forms.ListBox listMessages;
         private System.Windows.Forms.GroupBox groupBox1;
@@ -292,6 +293,7 @@ namespace JalbeTix.Gadjets.FP33
             this.bSaveGas = new System.Windows.Forms.Button();
             this.bAcceptZero = new System.Windows.Forms.Button();
             this.topMenu = new System.Windows.Forms.ToolStrip();
+            this.panel1 = new System.Windows.Forms.Panel();
             this.topMenu.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -383,7 +385,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             // groupBox1
             // 
-            this.groupBox1.Location = new System.Drawing.Point(4, 60);
+            this.groupBox1.Location = new System.Drawing.Point(4, 4);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new System.Drawing.Size(300, 200);
             this.groupBox1.Controls.Add(this.lGas);
@@ -406,7 +408,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             // groupBox2
             // 
-            this.groupBox2.Location = new System.Drawing.Point(4, 264);
+            this.groupBox2.Location = new System.Drawing.Point(4, 208);
             this.groupBox2.Name = "groupBox2";
             this.groupBox2.Size = new System.Drawing.Size(300, 56);
             this.groupBox2.Controls.Add(this.cbGas);
@@ -436,7 +438,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             // groupBox3
             // 
-            this.groupBox3.Location = new System.Drawing.Point(4, 324);
+            this.groupBox3.Location = new System.Drawing.Point(4, 268);
             this.groupBox3.Name = "groupBox3";
             this.groupBox3.Size = new System.Drawing.Size(300, 140);
             this.groupBox3.Controls.Add(this.edtValue);
@@ -522,7 +524,7 @@ namespace JalbeTix.Gadjets.FP33
             // 
             // groupBox4
             // 
-            this.groupBox4.Location = new System.Drawing.Point(308, 60);
+            this.groupBox4.Location = new System.Drawing.Point(308, 4);
             this.groupBox4.Name = "groupBox4";
             this.groupBox4.Size = new System.Drawing.Size(320, 404);
             this.groupBox4.Controls.Add(this.dtpFrom);
@@ -570,13 +572,20 @@ namespace JalbeTix.Gadjets.FP33
             this.lArchiveStatus.Size = new System.Drawing.Size(304, 18);
 
             // 
+            // panel1
+            // 
+            this.panel1.AutoScroll = true;
+            this.panel1.Controls.Add(this.groupBox1);
+            this.panel1.Controls.Add(this.groupBox2);
+            this.panel1.Controls.Add(this.groupBox3);
+            this.panel1.Controls.Add(this.groupBox4);
+            this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel1.Name = "panel1";
+            // 
             // FP33Form
             // 
-            this.ClientSize = new System.Drawing.Size(632, 468);
-            this.Controls.Add(this.groupBox1);
-            this.Controls.Add(this.groupBox2);
-            this.Controls.Add(this.groupBox3);
-            this.Controls.Add(this.groupBox4);
+            this.ClientSize = new System.Drawing.Size(632, 470);
+            this.Controls.Add(this.panel1);
             this.Controls.Add(this.topMenu);
             this.Name = "FP33Form";
             this.Text = "ФП33";
