@@ -10,18 +10,10 @@ namespace JalbeTix.Tests
     /// The program with a COM adapter stand-in and ФП 11.2К in front of it; the device search
     /// opens the window.
     /// </summary>
-    public sealed class Fp112kProgram : IDisposable
+    public sealed class Fp112kProgram : DeviceProgram
     {
-        public readonly Sim Sim;
-        public readonly RunningProgram Program;
-        public readonly Form Window;
-
-        public Fp112kProgram()
+        public Fp112kProgram() : base(new Sim("com", Sim.FreeTtyUsb(), "fp112k", 301), "FP112k", "lUpit", "0")
         {
-            Sim = new Sim("com", Sim.FreeTtyUsb(), "fp112k", 301);
-            Program = new RunningProgram();
-            Window = Program.WaitForDeviceWindow("FP112k");
-            Program.WaitFor(() => Program.Text(Window, "lUpit") != "0");
         }
 
         /// <summary>
@@ -32,12 +24,6 @@ namespace JalbeTix.Tests
             if (Program.Text(Window, "lGas") != gas)
                 Program.ClickAndWait(Window, gas == "Метан" ? "cbMetan" : "cbPropan");
             Assert.Equal(gas, Program.Text(Window, "lGas"));
-        }
-
-        public void Dispose()
-        {
-            Program.Dispose();
-            Sim.Dispose();
         }
     }
 

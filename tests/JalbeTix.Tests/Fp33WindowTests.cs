@@ -9,29 +9,15 @@ namespace JalbeTix.Tests
     /// The program with a USB adapter stand-in and ФП33 in front of it; the device search opens
     /// the window.
     /// </summary>
-    public sealed class Fp33Program : IDisposable
+    public sealed class Fp33Program : DeviceProgram
     {
-        public readonly Sim Sim;
-        public readonly RunningProgram Program;
-        public readonly Form Window;
-
-        public Fp33Program()
+        public Fp33Program() : base(new Sim("usb", "COM9", "fp33", 300), "FP33", "lGas", "Газ: -")
         {
-            Sim = new Sim("usb", "COM9", "fp33", 300);
-            Program = new RunningProgram();
-            Window = Program.WaitForDeviceWindow("FP33");
-            Program.WaitFor(() => Program.Text(Window, "lGas") != "Газ: -");
         }
 
         public string[] Messages
         {
             get { return Program.OnUi(() => ((ListBox)RunningProgram.Field(Window, "listMessages")).Items.Cast<string>().ToArray()); }
-        }
-
-        public void Dispose()
-        {
-            Program.Dispose();
-            Sim.Dispose();
         }
     }
 

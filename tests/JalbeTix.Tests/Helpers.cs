@@ -179,4 +179,29 @@ namespace JalbeTix.Tests
             return true;
         }
     }
+
+    /// <summary>
+    /// The program with one adapter stand-in and its device; the device search opens the window,
+    /// which shows its first reply.
+    /// </summary>
+    public abstract class DeviceProgram : IDisposable
+    {
+        public readonly Sim Sim;
+        public readonly RunningProgram Program;
+        public readonly Form Window;
+
+        protected DeviceProgram(Sim sim, string window, string label, string before)
+        {
+            Sim = sim;
+            Program = new RunningProgram();
+            Window = Program.WaitForDeviceWindow(window);
+            Program.WaitFor(() => Program.Text(Window, label) != before);
+        }
+
+        public void Dispose()
+        {
+            Program.Dispose();
+            Sim.Dispose();
+        }
+    }
 }
