@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
 using static JalbeTix.MainForm;
 
@@ -25,6 +26,10 @@ namespace JalbeTix.Gadjets.FP33
         private System.Windows.Forms.ToolStripButton powerOffToolStripButton;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label lGas;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lPumpStatus;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label lSensorStatus;
         private System.Windows.Forms.ListBox listMessages;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.GroupBox groupBox2;
@@ -54,6 +59,8 @@ namespace JalbeTix.Gadjets.FP33
         public FP33Form()
         {
             InitializeComponent();
+            EventImpel.OnPumpOff += EventImpel_OnPumpOff;
+            EventImpel.OnSysFlagsChOff += EventImpel_OnSysFlagsChOff;
             cbGas.SelectedIndex = 0;
             dtpFrom.Value = DateTime.Now.AddDays(-1);
             dtpTo.Value = DateTime.Now;
@@ -88,6 +95,20 @@ namespace JalbeTix.Gadjets.FP33
             deviceControl.Unadvise(eventSink);
             FP33.OnDataReceive -= FP33_OnDataReceive;
             FP33.OnDataStorageFinish -= FP33_OnDataStorageFinish;
+            EventImpel.OnPumpOff -= EventImpel_OnPumpOff;
+            EventImpel.OnSysFlagsChOff -= EventImpel_OnSysFlagsChOff;
+        }
+
+        private void EventImpel_OnPumpOff()
+        {
+            lPumpStatus.Text = "Выключен";
+            lPumpStatus.ForeColor = Color.Red;
+        }
+
+        private void EventImpel_OnSysFlagsChOff()
+        {
+            lSensorStatus.Text = "Выкл.";
+            lSensorStatus.ForeColor = Color.Red;
         }
 
         /// <summary>
@@ -101,6 +122,11 @@ namespace JalbeTix.Gadjets.FP33
 
             MainFormControl.Status(StatusType.Connection, DeviceTitle);
             lGas.Text = "Газ: " + cbGas.Items[(int)pack.Gas < cbGas.Items.Count ? (int)pack.Gas : 0];
+            // Both are shown as on; EventImpel turns them off from this packet's flags.
+            lPumpStatus.Text = "Включен";
+            lPumpStatus.ForeColor = Color.Green;
+            lSensorStatus.Text = "Вкл.";
+            lSensorStatus.ForeColor = Color.Green;
 
             EventImpel data = new EventImpel();
             data.GetEvents(pack);
@@ -131,11 +157,19 @@ namespace JalbeTix.Gadjets.FP33
 
         private void FP33_OnDataReceive(ArrayList ar, DateTime startTime)
         {
-            foreach (object record in ar)
+            for (int i = 0; i < ar.Count; i++)
             {
-                EventData ev = record as EventData;
+                EventData ev = ar[i] as EventData;
                 if (ev != null)
                     listArchive.Items.Add((ev.TestTime() ? ev.Time.ToString("dd.MM.yyyy HH:mm:ss") : "--") + " " + ev.Description);
+                else
+                {
+                    // A measurement: the CH concentration in hundredths of a percent; each record
+                    // before it in the block counts 3 s from startTime, as the session counts them.
+                    Packed m = (Packed)ar[i];
+                    listArchive.Items.Add(startTime.AddSeconds(3 * i).ToString("dd.MM.yyyy HH:mm:ss") + "  " +
+                                          (PicFloat.ToInt16(m.Data[0], m.Data[1]) / 100.0).ToString("f2") + " %");
+                }
             }
         }
 
@@ -271,6 +305,10 @@ namespace JalbeTix.Gadjets.FP33
             this.timeToolStripButton = new System.Windows.Forms.ToolStripButton();
             this.powerOffToolStripButton = new System.Windows.Forms.ToolStripButton();
             this.lGas = new System.Windows.Forms.Label();
+            this.label1 = new System.Windows.Forms.Label();
+            this.lPumpStatus = new System.Windows.Forms.Label();
+            this.label2 = new System.Windows.Forms.Label();
+            this.lSensorStatus = new System.Windows.Forms.Label();
             this.listMessages = new System.Windows.Forms.ListBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
@@ -389,6 +427,10 @@ namespace JalbeTix.Gadjets.FP33
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new System.Drawing.Size(300, 200);
             this.groupBox1.Controls.Add(this.lGas);
+            this.groupBox1.Controls.Add(this.label1);
+            this.groupBox1.Controls.Add(this.lPumpStatus);
+            this.groupBox1.Controls.Add(this.label2);
+            this.groupBox1.Controls.Add(this.lSensorStatus);
             this.groupBox1.Controls.Add(this.listMessages);
             this.groupBox1.Text = "Состояние";
             // 
@@ -399,11 +441,39 @@ namespace JalbeTix.Gadjets.FP33
             this.lGas.Size = new System.Drawing.Size(284, 18);
             this.lGas.Text = "Газ: -";
             // 
+            // label1
+            // 
+            this.label1.Location = new System.Drawing.Point(8, 40);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(50, 18);
+            this.label1.Text = "Насос:";
+            // 
+            // lPumpStatus
+            // 
+            this.lPumpStatus.Location = new System.Drawing.Point(58, 40);
+            this.lPumpStatus.Name = "lPumpStatus";
+            this.lPumpStatus.Size = new System.Drawing.Size(80, 18);
+            this.lPumpStatus.Text = "-";
+            // 
+            // label2
+            // 
+            this.label2.Location = new System.Drawing.Point(146, 40);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(80, 18);
+            this.label2.Text = "Датчик CH:";
+            // 
+            // lSensorStatus
+            // 
+            this.lSensorStatus.Location = new System.Drawing.Point(226, 40);
+            this.lSensorStatus.Name = "lSensorStatus";
+            this.lSensorStatus.Size = new System.Drawing.Size(66, 18);
+            this.lSensorStatus.Text = "-";
+            // 
             // listMessages
             // 
-            this.listMessages.Location = new System.Drawing.Point(8, 42);
+            this.listMessages.Location = new System.Drawing.Point(8, 62);
             this.listMessages.Name = "listMessages";
-            this.listMessages.Size = new System.Drawing.Size(284, 150);
+            this.listMessages.Size = new System.Drawing.Size(284, 130);
 
             // 
             // groupBox2

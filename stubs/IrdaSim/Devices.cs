@@ -113,7 +113,9 @@ namespace IrdaSim
     {
         const int PageSize = 528;
         readonly List<byte[]> pages = new List<byte[]>();
-        int gas, used;
+        readonly DateTime start = DateTime.Now;
+        // Thresholds 1 and 2 of the CH concentration, hundredths of a percent.
+        int gas, used, threshold1 = 100, threshold2 = 200;
         bool pump, sensor = true, signalsOff, settingsChanged, dataReading;
 
         public Fp33Device(int id) : base(0x33, id)
@@ -164,6 +166,15 @@ namespace IrdaSim
             return page;
         }
 
+        /// <summary>
+        /// The CH concentration moves with time between 0.30 and 2.70 % while a gas is chosen and
+        /// the sensor is on; 0 otherwise.
+        /// </summary>
+        int Concentration
+        {
+            get { return gas != 0 && sensor ? 150 + (int)(120 * Math.Sin((DateTime.Now - start).TotalSeconds / 8)) : 0; }
+        }
+
         protected override List<byte> Execute(byte cmd, byte a0, byte a1, byte a2, byte a3)
         {
             switch (cmd)
@@ -179,8 +190,8 @@ namespace IrdaSim
                     page.AddRange(number >= 1 && number <= pages.Count ? pages[number - 1] : FreePage());
                     return page;
                 case 0x51: gas = a0; settingsChanged = true; break;
-                case 0x52:
-                case 0x53:
+                case 0x52: threshold1 = a0 | a1 << 8; settingsChanged = true; break;
+                case 0x53: threshold2 = a0 | a1 << 8; settingsChanged = true; break;
                 case 0x54:
                 case 0x55:
                 case 0x56:
@@ -190,8 +201,10 @@ namespace IrdaSim
                 case 0x5C: signalsOff = a0 == 0; break;
             }
             int flags = (pump ? 1 : 0) | (sensor ? 2 : 0) | (dataReading ? 0x20 : 0) | (settingsChanged ? 0x40 : 0) | (signalsOff ? 0x80 : 0);
+            int conc = Concentration;
+            int thresholds = conc > 0 ? (conc >= threshold1 ? 1 : 0) | (conc >= threshold2 ? 2 : 0) : 0;
             // NonSelectedGas while no gas is chosen.
-            return new List<byte> { cmd, (byte)gas, (byte)flags, 0, 0, 0, (byte)(gas == 0 ? 0x20 : 0) };
+            return new List<byte> { cmd, (byte)gas, (byte)flags, 0, 0, (byte)thresholds, (byte)(gas == 0 ? 0x20 : 0) };
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using JalbeTix.Gadjets.FP33;
 using JalbeTix.Modules;
 using JalbeTix.Properties;
@@ -17,7 +18,7 @@ namespace JalbeTix.Tests
         {
             using (RunningProgram program = new RunningProgram())
             {
-                program.WaitFor(() => ((System.Windows.Forms.ToolStripStatusLabel)RunningProgram.Field(program.Form, "mainToolMsgTxt")).Text == "Адаптер(ы) не найден(ы)", 60);
+                program.WaitFor(() => program.StatusText == "Адаптер(ы) не найден(ы)", 60);
                 Assert.Equal(0, program.Form.connector.Count);
             }
         }
@@ -65,29 +66,48 @@ namespace JalbeTix.Tests
         }
 
         [Fact]
-        public void Settings_are_saved_and_read_back()
+        public void The_settings_dialog_saves_on_OK_and_keeps_the_settings_on_Cancel()
         {
-            // As the settings dialog does: all four are read, set and saved.
             Settings s = Settings.Default;
             object[] before = { s.RepeatNum, s.DelayUp, s.DefaultDelay, s.UpdateUrl };
-            try
+            using (RunningProgram program = new RunningProgram())
             {
-                s.RepeatNum = 5;
-                s.DelayUp = 200;
-                s.DefaultDelay = 70;
-                s.UpdateUrl = "other/";
-                s.Save();
-                s.DefaultDelay = 0;
-                s.Reload();
-                Assert.Equal(new object[] { 5, 200, 70, "other/" }, new object[] { s.RepeatNum, s.DelayUp, s.DefaultDelay, s.UpdateUrl });
-            }
-            finally
-            {
-                s.RepeatNum = (int)before[0];
-                s.DelayUp = (int)before[1];
-                s.DefaultDelay = (int)before[2];
-                s.UpdateUrl = (string)before[3];
-                s.Save();
+                // The adapter search, started with the window, must end before the window closes.
+                program.WaitFor(() => program.StatusText == "Адаптер(ы) не найден(ы)", 60);
+                try
+                {
+                    // Настройка from the main menu, as a user opens the dialog.
+                    IAsyncResult menu = program.Click(program.Form, "settingsToolStripMenuItem");
+                    Form dialog = program.OpenForm("GlobaSettingsForm");
+                    program.OnUi(() =>
+                    {
+                        ((NumericUpDown)RunningProgram.Field(dialog, "edtRepeatNum")).Value = 5;
+                        ((NumericUpDown)RunningProgram.Field(dialog, "edtDelayUp")).Value = 200;
+                        ((NumericUpDown)RunningProgram.Field(dialog, "edtDefaultDelay")).Value = 70;
+                        ((TextBox)RunningProgram.Field(dialog, "edtUpdateUrl")).Text = "other/";
+                    });
+                    program.ClickAndWait(dialog, "okButton");
+                    program.Form.EndInvoke(menu);
+                    s.Reload();
+                    Assert.Equal(new object[] { 5, 200, 70, "other/" }, new object[] { s.RepeatNum, s.DelayUp, s.DefaultDelay, s.UpdateUrl });
+
+                    menu = program.Click(program.Form, "settingsToolStripMenuItem");
+                    dialog = program.OpenForm("GlobaSettingsForm");
+                    Assert.Equal("other/", program.Text(dialog, "edtUpdateUrl"));
+                    program.OnUi(() => ((NumericUpDown)RunningProgram.Field(dialog, "edtRepeatNum")).Value = 9);
+                    program.ClickAndWait(dialog, "cancelButton");
+                    program.Form.EndInvoke(menu);
+                    s.Reload();
+                    Assert.Equal(5, s.RepeatNum);
+                }
+                finally
+                {
+                    s.RepeatNum = (int)before[0];
+                    s.DelayUp = (int)before[1];
+                    s.DefaultDelay = (int)before[2];
+                    s.UpdateUrl = (string)before[3];
+                    s.Save();
+                }
             }
         }
 

@@ -72,7 +72,8 @@ namespace JalbeTix.Tests
             Assert.Equal("Выкл.", p.Program.Text(p.Window, "lConcCH"));
             p.Program.ClickAndWait(p.Window, "sensorOnToolStripButton");
             Assert.NotEqual("Выкл.", p.Program.Text(p.Window, "lConcCH"));
-            p.Program.ClickAndWait(p.Window, "soundTestToolStripButton");
+            // The device answers the sound test with its status.
+            Assert.Equal(4.10.ToString("f2"), p.ClickAndRead("soundTestToolStripButton", "lUpit"));
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -38,9 +40,31 @@ namespace JalbeTix.Tests
             Assert.Contains("Сигнализация отключена", p.Messages);
             p.Program.ClickAndWait(p.Window, "signalsOnToolStripButton");
             Assert.DoesNotContain("Сигнализация отключена", p.Messages);
-            foreach (string button in new[] { "pumpOnToolStripButton", "sensorOffToolStripButton", "soundTestToolStripButton", "timeToolStripButton", "refreshToolStripButton" })
-                p.Program.ClickAndWait(p.Window, button);
-            Assert.Equal("ФП33 # 300", p.Program.StatusText);
+
+            p.Program.ClickAndWait(p.Window, "pumpOffToolStripButton");
+            Assert.Equal("Выключен", p.Program.Text(p.Window, "lPumpStatus"));
+            Assert.Equal(Color.Red, p.Program.OnUi(() => ((Control)RunningProgram.Field(p.Window, "lPumpStatus")).ForeColor));
+            p.Program.ClickAndWait(p.Window, "pumpOnToolStripButton");
+            Assert.Equal("Включен", p.ClickAndRead("refreshToolStripButton", "lPumpStatus"));
+            p.Program.ClickAndWait(p.Window, "sensorOffToolStripButton");
+            Assert.Equal("Выкл.", p.Program.Text(p.Window, "lSensorStatus"));
+            p.Program.ClickAndWait(p.Window, "sensorOnToolStripButton");
+            Assert.Equal("Вкл.", p.Program.Text(p.Window, "lSensorStatus"));
+
+            // The device answers the beep and the time sync with its status.
+            Assert.StartsWith("Газ: ", p.ClickAndRead("soundTestToolStripButton", "lGas"));
+            Assert.StartsWith("Газ: ", p.ClickAndRead("timeToolStripButton", "lGas"));
+
+            // The stand-in's methane concentration stays within 0.30..2.70 %.
+            p.Program.OnUi(() => ((ComboBox)RunningProgram.Field(p.Window, "cbGas")).SelectedIndex = 1);
+            p.Program.ClickAndWait(p.Window, "bSetGas");
+            NumericUpDown value = (NumericUpDown)RunningProgram.Field(p.Window, "edtValue");
+            p.Program.OnUi(() => value.Value = 10);
+            p.Program.ClickAndWait(p.Window, "bSaveAlarm");
+            Assert.Contains("Превышен порог 1 по метану", p.Messages);
+            p.Program.OnUi(() => value.Value = 1000);
+            p.Program.ClickAndWait(p.Window, "bSaveAlarm");
+            Assert.DoesNotContain("Превышен порог 1 по метану", p.Messages);
         }
 
         [Fact]
@@ -66,9 +90,12 @@ namespace JalbeTix.Tests
             p.Program.ClickAndWait(p.Window, "bReadArchive");
             Assert.Equal("Чтение архива завершено", p.Program.Text(p.Window, "lArchiveStatus"));
             string[] lines = p.Program.OnUi(() => archive.Items.Cast<string>().ToArray());
-            Assert.Equal(6, lines.Length);
+            // Two sessions, each of its two events, 300 measurements and the IR port event.
+            Assert.Equal(606, lines.Length);
             Assert.EndsWith("прибор включен", lines[0]);
-            Assert.EndsWith("прибор выключен", lines[2]);
+            DateTime on = DateTime.ParseExact(lines[0].Substring(0, 19), "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+            Assert.Equal(on.AddSeconds(3).ToString("dd.MM.yyyy HH:mm:ss") + "  " + 0.01.ToString("f2") + " %", lines[1]);
+            Assert.EndsWith("прибор выключен", lines[302]);
 
             p.Program.OnUi(() =>
             {

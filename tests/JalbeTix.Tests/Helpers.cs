@@ -156,23 +156,32 @@ namespace JalbeTix.Tests
         }
 
         /// <summary>
+        /// The open form whose type name holds the text, waited for up to 3 s; null if none opens.
+        /// </summary>
+        public Form OpenForm(string typeName)
+        {
+            Form found = null;
+            for (int i = 0; i < 30 && found == null; i++)
+            {
+                found = OnUi(() =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.GetType().Name.Contains(typeName))
+                            return f;
+                    return null;
+                });
+                if (found == null)
+                    Thread.Sleep(100);
+            }
+            return found;
+        }
+
+        /// <summary>
         /// The message box a form shows, if one is open; it is answered with No.
         /// </summary>
         public bool AnswerMessageBox()
         {
-            Form box = null;
-            for (int i = 0; i < 30 && box == null; i++)
-            {
-                box = OnUi(() =>
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.GetType().Name.Contains("MessageBox"))
-                            return f;
-                    return null;
-                });
-                if (box == null)
-                    Thread.Sleep(100);
-            }
+            Form box = OpenForm("MessageBox");
             if (box == null)
                 return false;
             OnUi(() => { box.DialogResult = DialogResult.No; box.Close(); });
@@ -196,6 +205,17 @@ namespace JalbeTix.Tests
             Program = new RunningProgram();
             Window = Program.WaitForDeviceWindow(window);
             Program.WaitFor(() => Program.Text(Window, label) != before);
+        }
+
+        /// <summary>
+        /// Clears a label that each status reply fills, clicks a tool button whose command the
+        /// device answers with its status, and returns the label's new text.
+        /// </summary>
+        public string ClickAndRead(string button, string label)
+        {
+            Program.OnUi(() => ((Control)RunningProgram.Field(Window, label)).Text = "");
+            Program.ClickAndWait(Window, button);
+            return Program.Text(Window, label);
         }
 
         public void Dispose()
