@@ -5,6 +5,7 @@ root=$(cd "$(dirname "$0")" && pwd)
 dotnet build "$root/JalbeTix.slnx" -nologo -v q
 gcc -shared -fPIC -O2 -o "$root/bin/ptyshim.so" "$root/stubs/ptyshim/ptyshim.c" -ldl
 cd "$root/bin/tests"
+rm -f results.xml
 set +e
 MONO_IOMAP=all LD_PRELOAD="$root/bin/ptyshim.so" xvfb-run -a mono xunit.console.exe JalbeTix.Tests.dll -xml results.xml "$@"
 rc=$?

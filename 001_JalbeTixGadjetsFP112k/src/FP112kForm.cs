@@ -22,6 +22,11 @@ namespace JalbeTix.Gadjets.FP112k
 
         private System.ComponentModel.IContainer components;
         private FP112kPackedParser activePack;
+        /// <summary>
+        /// The form whose packet EventImpel's static events are raised for; the handlers of the
+        /// other open forms leave their own controls as they are.
+        /// </summary>
+        private static FP112kForm receivingForm;
         internal System.Windows.Forms.ToolStrip topMenu;
         private System.Windows.Forms.ToolStripButton refreshToolStripButton;
         private System.Windows.Forms.ToolStripButton refreshAutoToolStripButton;
@@ -110,11 +115,13 @@ namespace JalbeTix.Gadjets.FP112k
 
         private void EventImpel_OnThreshold2()
         {
+            if (receivingForm != this) return;
             lConcCH.ForeColor = Color.Red;
         }
 
         private void EventImpel_OnThreshold1()
         {
+            if (receivingForm != this) return;
             lConcCH.ForeColor = Color.Yellow;
         }
 
@@ -124,12 +131,14 @@ namespace JalbeTix.Gadjets.FP112k
 
         private void EventImpel_OnSensorOff()
         {
+            if (receivingForm != this) return;
             lConcCH.Text = "Выкл.";
             lConcCH.ForeColor = Color.Red;
         }
 
         private void EventImpel_OnPump(bool status)
         {
+            if (receivingForm != this) return;
             if (status)
             {
                 lPumpStatus.Text = "Включен";
@@ -149,6 +158,7 @@ namespace JalbeTix.Gadjets.FP112k
         /// </summary>
         private void EventImpel_OnChardingMode(bool status)
         {
+            if (receivingForm != this) return;
             if (groupBox3.Controls[0].Enabled == status)
                 return;
 
@@ -186,6 +196,7 @@ namespace JalbeTix.Gadjets.FP112k
 
         private void EventImpel_OnGasNoneSelected()
         {
+            if (receivingForm != this) return;
             TabEnable(tabPagePropan, false);
             TabEnable(tabPageMetan, false);
             sensorOnToolStripButton.Enabled = sensorOffToolStripButton.Enabled = false;
@@ -193,6 +204,7 @@ namespace JalbeTix.Gadjets.FP112k
 
         private void EventImpel_OnGasPropane()
         {
+            if (receivingForm != this) return;
             TabEnable(tabPagePropan, true);
             TabEnable(tabPageMetan, false);
             sensorOnToolStripButton.Enabled = sensorOffToolStripButton.Enabled = true;
@@ -206,6 +218,7 @@ namespace JalbeTix.Gadjets.FP112k
 
         private void EventImpel_OnGasMethane()
         {
+            if (receivingForm != this) return;
             TabEnable(tabPagePropan, false);
             TabEnable(tabPageMetan, true);
             sensorOnToolStripButton.Enabled = sensorOffToolStripButton.Enabled = true;
@@ -1380,8 +1393,9 @@ namespace JalbeTix.Gadjets.FP112k
             }
 
             // The event handlers were subscribed on EventImpel in the constructor, so GetEvents
-            // can change labels and enabled states here as well as filling Messages.
+            // can change this form's labels and enabled states as well as filling Messages.
             EventImpel data = new EventImpel();
+            receivingForm = this;
             data.GetEvents(pack);
 
             // The fault text is rebuilt from scratch for each packet, and an empty message list

@@ -418,10 +418,9 @@ namespace JalbeTix.Gadjets.FP33{
                    }
                    catch (PackedParser.InvalidPackedException)
                    {
-                       // A malformed page is read again with the same currentPage, because the
-                       // page number has not yet been moved on; this recursion has no attempt
-                       // limit of its own.
-                       return ReadBlock(ref tail);
+                       // A page whose records can't be parsed is passed over, since reading it
+                       // again gives the same bytes; the walk goes on with the next page.
+                       data = new ArrayList();
                    }
                    catch (GadjetException)
                    {
@@ -443,13 +442,10 @@ namespace JalbeTix.Gadjets.FP33{
                    currentPage = currentPage > 1 ? (currentPage - 1) : 4095;
 
                    // Reaching the start page again means the whole ring has been walked, so the
-                   // held tail is handed back as the final block and reading stops.
+                   // records of this page are the last ones read.
                    if (currentPage == startPage)
                    {
-                       records = tail;
-                       tail = null;
                        lastPackReceive = true;
-                       return records;
                    }
                 }
 
@@ -518,16 +514,19 @@ namespace JalbeTix.Gadjets.FP33{
                 }
 
                 bool goToBottom = false;
-                int la = 0;
-                int lb = data.Count - 1;
+                int la = -1;
+                int lb = data.Count;
                 // Trims the block from both ends until its estimated time span lies inside [start,
-                // finish], then raises OnDataReceive once. The loop stops when fewer than three
-                // records remain.
+                // finish], then raises OnDataReceive once. The first pass runs for any block; the
+                // loop stops when trimming leaves fewer than three records.
                 while (!goToBottom && (la + 1) < lb)
                 {
                     la = 0;
                     while ((la < data.Count-1) && ((data[la].GetType().Name != "EventData") || !((EventData)data[la]).TestTime()))   //поиск первого записи с коректной датой
                         la++;
+                    // A block with no event of a valid time can't be placed in the range.
+                    if ((data[la].GetType().Name != "EventData") || !((EventData)data[la]).TestTime())
+                        break;
                     testTime1 = ((EventData)(data[la])).Time;
                     // Each record before the first valid timestamp is counted as 3 seconds; for
                     // example, a valid time at index 2 gives 12:00:00 + 6 s = 12:00:06 as the

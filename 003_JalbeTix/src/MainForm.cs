@@ -87,8 +87,9 @@ namespace JalbeTix
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
-			// MDI children are closed before the components are disposed.
-			for(int i=0;i<this.MdiChildren.Length;i++)
+			// MDI children are closed before the components are disposed, from the last one,
+			// since each Close takes a child out of MdiChildren.
+			for(int i=this.MdiChildren.Length-1;i>=0;i--)
 			{
 				this.MdiChildren[i].Close();
 			}
@@ -462,13 +463,14 @@ namespace JalbeTix
 					ChangeProgresBar(mailToolProgress.Value * -1);
 
 				// Removing a fresh delegate works because delegates compare equal by target and
-				// method. The event is static, so skipping this would fire device searches for
-				// every later connector.
+				// method. The event is static, so skipping this, here or in the catch below, would
+				// fire device searches for every later connector.
 				Connector.Connector.OnAdapterConnected -= new Connector.Connector.EventHandler(StartGadjetsSearch);
 				Thread.CurrentThread.Abort();
 			}
 			catch(ObjectDisposedException)
 			{
+				Connector.Connector.OnAdapterConnected -= new Connector.Connector.EventHandler(StartGadjetsSearch);
 				if(this.InvokeRequired)
 					this.Invoke(Status,new object[]{StatusType.Error,"Внутреняя ошибка"});
 				else
@@ -505,7 +507,7 @@ namespace JalbeTix
 			try
 			{
 				asm = Assembly.LoadFrom(libPath);
-				gType = asm.GetType(name);
+				gType = asm.GetType(name, true);
 			}
 			catch(FileNotFoundException)
 			{
@@ -584,9 +586,9 @@ namespace JalbeTix
 
 		private void mainToolAdapterSearch_Click(object sender, System.EventArgs e)
 		{
-			// Old device windows are closed first, so the duplicate check starts empty for the new
-			// connector.
-			for(int i=0;i<this.MdiChildren.Length;i++)
+			// Old device windows are closed first, from the last one, so the duplicate check starts
+			// empty for the new connector.
+			for(int i=this.MdiChildren.Length-1;i>=0;i--)
 			{
 				this.MdiChildren[i].Close();
 			}

@@ -123,6 +123,12 @@ namespace IrdaSim
             // Four power-on sessions two hours apart, the last one ending a minute ago; each has
             // a measurement every 3 s and the IR port event half way.
             DateTime end = DateTime.Now.AddMinutes(-1);
+            // Before them, three measurements of an older session whose start has been written
+            // over, and a power-on eight hours back that was switched off 3 s later.
+            for (int i = 0; i < 3; i++)
+                Write(new byte[] { 0, 5 });
+            Write(Event(0, end.AddHours(-8)));
+            Write(Event(1, end.AddHours(-8).AddSeconds(3)));
             for (int s = 3; s >= 0; s--)
             {
                 DateTime on = end.AddHours(-2 * s).AddSeconds(-3 * 300);

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using JalbeTix.Connector;
 using JalbeTix.Gadjets.FP112k;
 using JalbeTix.Gadjets.FP33;
@@ -61,6 +63,22 @@ namespace JalbeTix.Tests
                 Assert.True(fp112k.Search(connector.Adapters[0]));
                 Assert.Equal(9600, connector.Adapters[0].BaudRate);
                 connector.Close();
+            }
+        }
+
+        [Fact]
+        public void A_closed_port_fails_each_read_and_holds_no_other_thread_up()
+        {
+            using (new Sim("usb", "COM8", "fp33", 300))
+            {
+                Connector.Connector connector = new Connector.Connector();
+                connector.Init();
+                aIrdaAdapter usb = connector.Adapters[0];
+                connector.Close();
+                Assert.Throws<AdapterException>(() => usb.GetBuffer());
+                Task<Packed> other = Task.Run(() => usb.GetBuffer());
+                Assert.True(((IAsyncResult)other).AsyncWaitHandle.WaitOne(5000));
+                Assert.IsType<AdapterException>(other.Exception.InnerException);
             }
         }
 

@@ -45,6 +45,30 @@ namespace JalbeTix.Tests
         }
 
         [Fact]
+        public void A_module_without_its_type_is_reported_and_the_search_goes_on()
+        {
+            string list = Path.Combine(Root, "modules", "modulesList.xml");
+            string saved = File.ReadAllText(list);
+            try
+            {
+                File.WriteAllText(list, saved.Replace("<modules>", "<modules><module name=\"JalbeTixGadjetsFP112k\" "
+                    + "path=\"\\modules\\JalbeTixGadjetsFP112k\\JalbeTixGadjetsFP112k.dll\" namespase=\"JalbeTix.Gadjets.FP112k.Nothing\" ver=\"1.0\" />"));
+                using (new Sim("com", Sim.FreeTtyUsb(), "fp112k", 301))
+                using (RunningProgram program = new RunningProgram())
+                {
+                    DateTime end = DateTime.Now.AddSeconds(60);
+                    while (!program.AnswerMessageBox())
+                        Assert.True(DateTime.Now < end, "no message box");
+                    Assert.NotNull(program.WaitForDeviceWindow("FP112k"));
+                }
+            }
+            finally
+            {
+                File.WriteAllText(list, saved);
+            }
+        }
+
+        [Fact]
         public void A_missing_module_folder_is_refused_and_a_missing_updates_list_is_empty()
         {
             ModulesManager mm = new ModulesManager();

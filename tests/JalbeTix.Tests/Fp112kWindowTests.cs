@@ -170,4 +170,34 @@ namespace JalbeTix.Tests
             Assert.Null(p.Program.Child("FP112k"));
         }
     }
+
+    public class Fp112kPairTests
+    {
+        [Fact]
+        public void Each_window_follows_its_own_device_and_adapter_search_closes_them_all()
+        {
+            using (new Sim("com", Sim.FreeTtyUsb(), "fp112k", 301))
+            using (new Sim("usb", "COM4", "fp112k", 302))
+            using (RunningProgram program = new RunningProgram())
+            {
+                Func<bool> searched = () => program.Form.MdiChildren.Length == 2
+                    && ((ToolStripProgressBar)RunningProgram.Field(program.Form, "mailToolProgress")).Value == 0;
+                program.WaitFor(searched, 60);
+                Form[] windows = program.OnUi(() => program.Form.MdiChildren);
+                foreach (Form w in windows)
+                    program.WaitFor(() => program.Text(w, "lUpit") != "0");
+
+                // Methane chosen on one device leaves the other window's methane tab disabled.
+                program.ClickAndWait(windows[1], "cbMetan");
+                Assert.Equal("Метан", program.Text(windows[1], "lGas"));
+                Assert.Equal("Не выбран", program.Text(windows[0], "lGas"));
+                Assert.False(program.OnUi(() => ((Control)RunningProgram.Field(windows[0], "bSaveAlarmMetan")).Enabled));
+
+                // Поиск адаптера closes every old window before it searches again.
+                program.ClickAndWait(program.Form, "mainToolAdapterSearch");
+                Assert.True(program.OnUi(() => windows[0].IsDisposed && windows[1].IsDisposed));
+                program.WaitFor(searched, 60);
+            }
+        }
+    }
 }

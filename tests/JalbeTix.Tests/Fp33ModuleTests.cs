@@ -130,10 +130,13 @@ namespace JalbeTix.Tests
             Assert.Single(blocks);
             Assert.Equal(new byte[] { 7, 1 }, Events(blocks[0]).Select(e => e.DescriptionCod));
 
-            // The whole log: the oldest session too.
+            // The whole log: the oldest session too, and the one switched off 3 s after its start,
+            // but not the measurements whose session start is written over.
             blocks = ReadArchive(now.AddDays(-1), now, out finished);
             Assert.Equal(1, finished);
-            Assert.Equal(4, blocks.Count);
+            Assert.Equal(5, blocks.Count);
+            Assert.Equal(2, blocks[4].Count);
+            Assert.Equal(new byte[] { 0, 1 }, Events(blocks[4]).Select(e => e.DescriptionCod));
 
             blocks = ReadArchive(new DateTime(2001, 1, 1), new DateTime(2001, 1, 2), out finished);
             Assert.Equal(1, finished);

@@ -98,16 +98,15 @@ namespace JalbeTix.Connector
         /// </summary>
         public Packed GetBuffer()
         {
-            // The mutex is taken before try, so the port check that throws here runs outside the
-            // finally and does not release it.
+            // The port check sits inside try, so finally releases the mutex when it throws.
             mutex.WaitOne();
+            try
+            {
             if(!port.IsOpen)
             {
                 Disconnect();
                 throw new AdapterException("Adapter disconnected");
             }
-            try
-            {
             // The read length is taken from BytesToRead, and bytes that arrive after that are
             // discarded by FlushBuffer. Nothing is read when no byte is waiting.
             Packed rtPack = new Packed(port.BytesToRead);

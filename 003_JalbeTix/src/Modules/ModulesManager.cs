@@ -61,11 +61,11 @@ namespace JalbeTix.Modules
         public void RemoveModule(Module mod)
         {
             GetInstalledModules();
-            // Matches by Name only. After RemoveAt the loop index still advances, so when two
-            // entries with the same name sit next to each other, the second one stays.
+            // Matches by Name only. The index steps back after RemoveAt, so an entry with the
+            // same name right after a removed one is checked too.
             for (int i = 0; i < instModules.Count; i++)
                 if (((Module)instModules[i]).Name == mod.Name)
-                    instModules.RemoveAt(i);
+                    instModules.RemoveAt(i--);
 
             WriteModules(Installed);
         }
@@ -76,7 +76,9 @@ namespace JalbeTix.Modules
         /// </summary>
         public bool InstallModule(Module mod)
         {
-            if (!Directory.Exists(mod.Path))
+            // The name becomes a folder under updates\ and modules\, so only a plain folder name
+            // is taken.
+            if (!Directory.Exists(mod.Path) || mod.Name.IndexOfAny(new char[] { '\\', '/' }) >= 0 || mod.Name.Trim('.') == "")
                 return false;
 
             DirectoryInfo d = new DirectoryInfo(mod.Path);
@@ -113,7 +115,7 @@ namespace JalbeTix.Modules
 
             for (int i = 0; i < instModules.Count; i++)
                 if (((Module)instModules[i]).Name == mod.Name)
-                    instModules.RemoveAt(i);
+                    instModules.RemoveAt(i--);
 
             // The stored path is relative to the startup folder and follows the layout
             // modules\<name>\<name>.dll, which FullPath resolves later.
@@ -139,9 +141,8 @@ namespace JalbeTix.Modules
                 w.WriteAttributeString("namespase", modus[i].Namespase);
                 w.WriteAttributeString("ver", modus[i].Version);
                 w.WriteElementString("description", modus[i].Description);
+                w.WriteEndElement();
             }
-            // WriteEndDocument closes every open element, including each unclosed "module"
-            // element.
             w.WriteEndDocument();
 
             w.Flush();
