@@ -51,8 +51,10 @@ namespace JalbeTix.Tests
             string saved = File.ReadAllText(list);
             try
             {
-                File.WriteAllText(list, saved.Replace("<modules>", "<modules><module name=\"JalbeTixGadjetsFP112k\" "
-                    + "path=\"\\modules\\JalbeTixGadjetsFP112k\\JalbeTixGadjetsFP112k.dll\" namespase=\"JalbeTix.Gadjets.FP112k.Nothing\" ver=\"1.0\" />"));
+                // An entry of no description, right before the module's own entry.
+                string fp112k = "<module name=\"JalbeTixGadjetsFP112k\" ";
+                File.WriteAllText(list, saved.Replace(fp112k, fp112k + "path=\"\\modules\\JalbeTixGadjetsFP112k\\JalbeTixGadjetsFP112k.dll\" "
+                    + "namespase=\"JalbeTix.Gadjets.FP112k.Nothing\" ver=\"1.0\" />" + fp112k));
                 using (new Sim("com", Sim.FreeTtyUsb(), "fp112k", 301))
                 using (RunningProgram program = new RunningProgram())
                 {

@@ -195,10 +195,11 @@ namespace JalbeTix.Modules
                         r.ReadAttributeValue();
                         String mVer = r.Value;
                         // Steps past the module start tag to the optional description child. A
-                        // module with no description gets "".
-                        r.Read();
+                        // module with no description gets "", and an empty module element is not
+                        // stepped past, so the module after it is still read.
+                        r.MoveToElement();
                         String mDesc = "";
-                        if (r.MoveToContent() == XmlNodeType.Element && r.Name == "description")
+                        if (!r.IsEmptyElement && r.Read() && r.MoveToContent() == XmlNodeType.Element && r.Name == "description")
                             mDesc = r.ReadString();
 
                         mods.Add(new Module(mName, mVer, mDesc, mPath, mSpase));
