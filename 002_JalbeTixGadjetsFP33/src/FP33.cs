@@ -522,10 +522,10 @@ namespace JalbeTix.Gadjets.FP33{
                 while (!goToBottom && (la + 1) < lb)
                 {
                     la = 0;
-                    while ((la < data.Count-1) && ((data[la].GetType().Name != "EventData") || !((EventData)data[la]).TestTime()))   //поиск первого записи с коректной датой
+                    while ((la < data.Count) && ((data[la].GetType().Name != "EventData") || !((EventData)data[la]).TestTime()))   //поиск первого записи с коректной датой
                         la++;
                     // A block with no event of a valid time can't be placed in the range.
-                    if ((data[la].GetType().Name != "EventData") || !((EventData)data[la]).TestTime())
+                    if (la == data.Count)
                         break;
                     testTime1 = ((EventData)(data[la])).Time;
                     // Each record before the first valid timestamp is counted as 3 seconds; for

@@ -180,9 +180,7 @@ namespace JalbeTix.Tests
             using (new Sim("usb", "COM4", "fp112k", 302))
             using (RunningProgram program = new RunningProgram())
             {
-                Func<bool> searched = () => program.Form.MdiChildren.Length == 2
-                    && ((ToolStripProgressBar)RunningProgram.Field(program.Form, "mailToolProgress")).Value == 0;
-                program.WaitFor(searched, 60);
+                program.WaitForDeviceWindow("FP112k", 2);
                 Form[] windows = program.OnUi(() => program.Form.MdiChildren);
                 foreach (Form w in windows)
                     program.WaitFor(() => program.Text(w, "lUpit") != "0");
@@ -196,7 +194,7 @@ namespace JalbeTix.Tests
                 // Поиск адаптера closes every old window before it searches again.
                 program.ClickAndWait(program.Form, "mainToolAdapterSearch");
                 Assert.True(program.OnUi(() => windows[0].IsDisposed && windows[1].IsDisposed));
-                program.WaitFor(searched, 60);
+                program.WaitForDeviceWindow("FP112k", 2);
             }
         }
     }

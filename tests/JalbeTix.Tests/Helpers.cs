@@ -104,12 +104,12 @@ namespace JalbeTix.Tests
         }
 
         /// <summary>
-        /// Waits until the adapter search has opened a device window and ended: its progress is
+        /// Waits until the adapter search has opened the device windows and ended: its progress is
         /// back at zero after its last status.
         /// </summary>
-        public Form WaitForDeviceWindow(string name)
+        public Form WaitForDeviceWindow(string name, int windows = 1)
         {
-            WaitFor(() => Form.MdiChildren.Length > 0 && ((ToolStripProgressBar)Field(Form, "mailToolProgress")).Value == 0, 60);
+            WaitFor(() => Form.MdiChildren.Length >= windows && ((ToolStripProgressBar)Field(Form, "mailToolProgress")).Value == 0, 60);
             return Child(name);
         }
 
