@@ -19,7 +19,7 @@ namespace JalbeTix
 	/// </summary>
 	public class MainForm : System.Windows.Forms.Form
 	{
-		public AcssecForm Permission = new AcssecForm();
+		public AccessForm Permission = new AccessForm();
 		private System.ComponentModel.IContainer components;
 
 		private StatusStrip    mainStatusStrip;
@@ -30,14 +30,14 @@ namespace JalbeTix
 		private ToolStripButton mainToolDeviceSearch;
 
 		private ArrayList devicesThreads = new ArrayList();
-		private ToolStripProgressBar mailToolProgress;
+		private ToolStripProgressBar mainToolProgress;
 		private ToolStripStatusLabel mainToolMsgImg;
 		private ToolStripStatusLabel mainToolMsgTxt;
 		private ToolStripMenuItem файлToolStripMenuItem;
 		private ToolStripMenuItem выходToolStripMenuItem;
 		private ToolStripMenuItem адаптерToolStripMenuItem;
 		private ToolStripMenuItem поискАдаптераToolStripMenuItem;
-		private ToolStripMenuItem сбросАдаптераToolStripMenuItem;
+		private ToolStripMenuItem поискПрибораToolStripMenuItem;
 		private ToolStripSeparator toolStripSeparator1;
 		private ToolStripMenuItem справкаToolStripMenuItem;
 		private ToolStripMenuItem справкаПоItTeToolStripMenuItem;
@@ -64,7 +64,7 @@ namespace JalbeTix
 			try
 			{
 				// A missing chart library only produces a warning, and startup continues.
-				System.Reflection.Assembly Asm = System.Reflection.Assembly.LoadFrom(Application.StartupPath + @"\UltraWinChart.dll");
+				Assembly.LoadFrom(Application.StartupPath + @"\UltraWinChart.dll");
 			}
 			catch(FileNotFoundException fne)
 			{
@@ -112,7 +112,7 @@ namespace JalbeTix
 			this.mainStatusStrip = new System.Windows.Forms.StatusStrip();
 			this.mainToolMsgImg = new System.Windows.Forms.ToolStripStatusLabel();
 			this.mainToolMsgTxt = new System.Windows.Forms.ToolStripStatusLabel();
-			this.mailToolProgress = new System.Windows.Forms.ToolStripProgressBar();
+			this.mainToolProgress = new System.Windows.Forms.ToolStripProgressBar();
 			this.mainToolStrip = new System.Windows.Forms.ToolStrip();
 			this.mainToolAdapterSearch = new System.Windows.Forms.ToolStripButton();
 			this.mainToolDeviceSearch = new System.Windows.Forms.ToolStripButton();
@@ -121,7 +121,7 @@ namespace JalbeTix
 			this.выходToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.адаптерToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.поискАдаптераToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.сбросАдаптераToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.поискПрибораToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
 			this.сервисToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.modulesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -140,7 +140,7 @@ namespace JalbeTix
 			this.mainStatusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mainToolMsgImg,
             this.mainToolMsgTxt,
-            this.mailToolProgress});
+            this.mainToolProgress});
 			this.mainStatusStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.HorizontalStackWithOverflow;
 			this.mainStatusStrip.Location = new System.Drawing.Point(0, 485);
 			this.mainStatusStrip.Name = "mainStatusStrip";
@@ -163,13 +163,13 @@ namespace JalbeTix
 			this.mainToolMsgTxt.Size = new System.Drawing.Size(22, 17);
 			this.mainToolMsgTxt.Text = "ОК";
 			// 
-			// mailToolProgress
+			// mainToolProgress
 			// 
-			this.mailToolProgress.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-			this.mailToolProgress.Maximum = 10000;
-			this.mailToolProgress.Name = "mailToolProgress";
-			this.mailToolProgress.Size = new System.Drawing.Size(100, 16);
-			this.mailToolProgress.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
+			this.mainToolProgress.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+			this.mainToolProgress.Maximum = 10000;
+			this.mainToolProgress.Name = "mainToolProgress";
+			this.mainToolProgress.Size = new System.Drawing.Size(100, 16);
+			this.mainToolProgress.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
 			// 
 			// mainToolStrip
 			// 
@@ -235,7 +235,7 @@ namespace JalbeTix
 			// 
 			this.адаптерToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.поискАдаптераToolStripMenuItem,
-            this.сбросАдаптераToolStripMenuItem,
+            this.поискПрибораToolStripMenuItem,
             this.toolStripSeparator1});
 			this.адаптерToolStripMenuItem.Name = "адаптерToolStripMenuItem";
 			this.адаптерToolStripMenuItem.Size = new System.Drawing.Size(63, 20);
@@ -249,13 +249,13 @@ namespace JalbeTix
 			this.поискАдаптераToolStripMenuItem.Text = "Поиск адаптера";
 			this.поискАдаптераToolStripMenuItem.Click += new System.EventHandler(this.mainToolAdapterSearch_Click);
 			// 
-			// сбросАдаптераToolStripMenuItem
+			// поискПрибораToolStripMenuItem
 			// 
-			this.сбросАдаптераToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("сбросАдаптераToolStripMenuItem.Image")));
-			this.сбросАдаптераToolStripMenuItem.Name = "сбросАдаптераToolStripMenuItem";
-			this.сбросАдаптераToolStripMenuItem.Size = new System.Drawing.Size(167, 22);
-			this.сбросАдаптераToolStripMenuItem.Text = "Поиск прибора";
-			this.сбросАдаптераToolStripMenuItem.Click += new System.EventHandler(this.mainToolDeviceSearch_Click);
+			this.поискПрибораToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("поискПрибораToolStripMenuItem.Image")));
+			this.поискПрибораToolStripMenuItem.Name = "поискПрибораToolStripMenuItem";
+			this.поискПрибораToolStripMenuItem.Size = new System.Drawing.Size(167, 22);
+			this.поискПрибораToolStripMenuItem.Text = "Поиск прибора";
+			this.поискПрибораToolStripMenuItem.Click += new System.EventHandler(this.mainToolDeviceSearch_Click);
 			// 
 			// toolStripSeparator1
 			// 
@@ -385,19 +385,19 @@ namespace JalbeTix
 				// Each delta is added to the current value and clamped to Minimum..Maximum
 				// (Maximum is 10000). For example, 9000 plus 2000 stops at 10000 instead of
 				// throwing.
-				if(mailToolProgress.Value + val > mailToolProgress.Maximum)
+				if(mainToolProgress.Value + val > mainToolProgress.Maximum)
 				{
-					mailToolProgress.Value = mailToolProgress.Maximum;
+					mainToolProgress.Value = mainToolProgress.Maximum;
 					return;
 				}
 
-				if(mailToolProgress.Value + val < mailToolProgress.Minimum)
+				if(mainToolProgress.Value + val < mainToolProgress.Minimum)
 				{
-					mailToolProgress.Value = mailToolProgress.Minimum;
+					mainToolProgress.Value = mainToolProgress.Minimum;
 					return;
 				}
 
-				mailToolProgress.Value += val;
+				mainToolProgress.Value += val;
 			}
 			catch(NullReferenceException)
 			{
@@ -458,9 +458,9 @@ namespace JalbeTix
 				// zero. For example, after 3000 and 1500 the value is 4500, and adding -4500
 				// leaves 0.
 				if(this.InvokeRequired)
-					this.Invoke(ChangeProgres,new object[]{mailToolProgress.Value * -1});
+					this.Invoke(ChangeProgres,new object[]{mainToolProgress.Value * -1});
 				else
-					ChangeProgresBar(mailToolProgress.Value * -1);
+					ChangeProgresBar(mainToolProgress.Value * -1);
 
 				// Removing a fresh delegate works because delegates compare equal by target and
 				// method. The event is static, so skipping this, here or in the catch below, would
@@ -492,7 +492,6 @@ namespace JalbeTix
 			Status = new ChangeStatusDelegate(ChangeStatus);
 			ChangeProgres = new ChangeProgresBarDelegate(ChangeProgresBar);
 			Thread newThread = new Thread(new ThreadStart(StartAdapterSearch));
-			MsgForm.ShowIt si = new MsgForm.ShowIt(ShowMsgForm);
 			newThread.Start();
 			System.GC.Collect();
 			System.GC.WaitForPendingFinalizers();
@@ -521,8 +520,7 @@ namespace JalbeTix
 			}
 			// The module type is created with its parameterless constructor and must derive from
 			// aGadjets.
-			object obj = Activator.CreateInstance(gType);
-			Gadjets.aGadjets device = (Gadjets.aGadjets)obj;
+			Gadjets.aGadjets device = (Gadjets.aGadjets)Activator.CreateInstance(gType);
 
 			this.Invoke(ChangeProgres,new object[]{2000});
 			if(device.Search(adapter))
@@ -620,7 +618,7 @@ namespace JalbeTix
 
 		private void settingsToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			GlobaSettingsForm gs = new GlobaSettingsForm(this);
+			new GlobaSettingsForm(this);
 		}
 
 		private void MainForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)

@@ -109,7 +109,7 @@ namespace JalbeTix.Tests
         /// </summary>
         public Form WaitForDeviceWindow(string name, int windows = 1)
         {
-            WaitFor(() => Form.MdiChildren.Length >= windows && ((ToolStripProgressBar)Field(Form, "mailToolProgress")).Value == 0, 60);
+            WaitFor(() => Form.MdiChildren.Length >= windows && ((ToolStripProgressBar)Field(Form, "mainToolProgress")).Value == 0, 60);
             return Child(name);
         }
 

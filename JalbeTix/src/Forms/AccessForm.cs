@@ -5,9 +5,9 @@ namespace JalbeTix.Forms
     /// <summary>
     /// Окно доступа
     /// </summary>
-    public class AcssecForm : Form
+    public class AccessForm : Form
     {
-        public AcssecForm()
+        public AccessForm()
         {
             InitializeComponent();
         }
@@ -17,10 +17,10 @@ namespace JalbeTix.Forms
         {
             this.SuspendLayout();
             // 
-            // AcssecForm
+            // AccessForm
             // 
             this.ClientSize = new System.Drawing.Size(300, 120);
-            this.Name = "AcssecForm";
+            this.Name = "AccessForm";
             this.Text = "Доступ";
             this.ResumeLayout(false);
         }
