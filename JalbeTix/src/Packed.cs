@@ -29,7 +29,6 @@ namespace JalbeTix
 
         public Packed(byte[] val)
         {
-            this.data = new byte[val.Length];
             // The array passed in is kept by reference, so later changes to it by the caller also
             // change this packet.
             this.data = val;

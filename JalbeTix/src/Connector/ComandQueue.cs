@@ -23,7 +23,7 @@ namespace JalbeTix.Connector
         /// </summary>
         public Packed Dequeue()
         {
-            return (Packed)packQueue.Dequeue();
+            return packQueue.Dequeue();
         }
 
         public int Count

@@ -36,9 +36,7 @@ namespace JalbeTix.Connector
         {
             get
             {
-                // Copies into a typed array. Element type is resolved by its full name, so
-                // renaming the namespace or class would make GetType return null.
-                return (aIrdaAdapter[])adapters.ToArray(System.Type.GetType("JalbeTix.Connector.aIrdaAdapter")); 
+                return (aIrdaAdapter[])adapters.ToArray(typeof(aIrdaAdapter)); 
             }
         }
 

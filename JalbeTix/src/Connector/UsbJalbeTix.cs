@@ -311,7 +311,6 @@ namespace JalbeTix.Connector
             strMobj = strMobj.ToUpper();
 
             Regex rx = new Regex(regexPattern);
-            String tstr = rx.Match(strMobj).ToString();
             return rx.Match(strMobj);
         }
 

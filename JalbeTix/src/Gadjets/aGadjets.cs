@@ -180,16 +180,16 @@ namespace JalbeTix.Gadjets
             public InitPack()
                 : base(10)
             {
-                this.Data[0] = (byte)0x0D;
-                this.Data[1] = (byte)0x0A;
-                this.Data[2] = (byte)0;
-                this.Data[3] = (byte)0;
-                this.Data[4] = (byte)0;
-                this.Data[5] = (byte)0;
-                this.Data[6] = (byte)0;
-                this.Data[7] = (byte)0;
-                this.Data[8] = (byte)0;
-                this.Data[9] = (byte)0;
+                this.Data[0] = 0x0D;
+                this.Data[1] = 0x0A;
+                this.Data[2] = 0;
+                this.Data[3] = 0;
+                this.Data[4] = 0;
+                this.Data[5] = 0;
+                this.Data[6] = 0;
+                this.Data[7] = 0;
+                this.Data[8] = 0;
+                this.Data[9] = 0;
                 this.AddXor();
                 this.Delay = 150;
             }

@@ -121,7 +121,7 @@ namespace JalbeTix.Modules
             // modules\<name>\<name>.dll, which FullPath resolves later.
             instModules.Add(new Module(mod.Name, mod.Version, mod.Description, "\\modules\\" + mod.Name + "\\" + mod.Name + ".dll", mod.Namespase));
 
-            WriteModules((Module[])instModules.ToArray(typeof(Module)));
+            WriteModules(Installed);
 
             return true;
         }
