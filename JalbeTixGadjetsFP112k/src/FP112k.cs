@@ -46,7 +46,7 @@ namespace JalbeTix.Gadjets.FP112k
             Packed response = adapter.Send(new InitPack());
             if (response.Count == 0)
                 return false;
-            response = response.Split(0, 6);
+            response = response.Split(0, PackedParser.HeadlineLength);
             if (response.IsValid && response.Data[2] == dType)
             {
                 IDH = response.Data[3];

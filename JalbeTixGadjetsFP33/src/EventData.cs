@@ -22,13 +22,13 @@ namespace JalbeTix.Gadjets.FP33
 
             // Bit layout: seconds 0-5, minutes 6-11, hours 12-16, day 17-21, month 22-25, year
             // 26-31.
-            int sec = TimeBitsDedoder(Date, 5, 0); // Декодирование секунд
-            int min = TimeBitsDedoder(Date, 11, 6);  // Декодирование минут
-            int hr = TimeBitsDedoder(Date, 16, 12);   // Декодирование часов
-            int day = TimeBitsDedoder(Date, 21, 17);  // Декодирование дня
-            int month = TimeBitsDedoder(Date, 25, 22); // Декодирование месяца
+            int sec = TimeBitsDecoder(Date, 5, 0); // Декодирование секунд
+            int min = TimeBitsDecoder(Date, 11, 6);  // Декодирование минут
+            int hr = TimeBitsDecoder(Date, 16, 12);   // Декодирование часов
+            int day = TimeBitsDecoder(Date, 21, 17);  // Декодирование дня
+            int month = TimeBitsDecoder(Date, 25, 22); // Декодирование месяца
             // Six year bits give offsets 0 to 63, so years 2000 to 2063.
-            int year = TimeBitsDedoder(Date, 31, 26) + 2000; // Декодирование года
+            int year = TimeBitsDecoder(Date, 31, 26) + 2000; // Декодирование года
 
             // Throws ArgumentOutOfRangeException for month or day 0, month over 12, hour over 23,
             // minute or second over 59, or a day past the month's end.
@@ -146,7 +146,7 @@ namespace JalbeTix.Gadjets.FP33
         /// <summary>
         /// Декодирует биты
         /// </summary>
-        private int TimeBitsDedoder(UInt32 data, int startBit, int endBit)
+        private int TimeBitsDecoder(UInt32 data, int startBit, int endBit)
         {
             // Bit numbers are inclusive with startBit the higher one, so bits 11 to 6 give a
             // length of 6.

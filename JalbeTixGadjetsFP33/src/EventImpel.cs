@@ -27,7 +27,7 @@ namespace JalbeTix.Gadjets.FP33
         #region Events Handlers
 
         public delegate void EventHandler();
-        public delegate void StateEventHandler(bool srarus);
+        public delegate void StateEventHandler(bool status);
  
         #region Sensors
 
@@ -87,7 +87,7 @@ namespace JalbeTix.Gadjets.FP33
         #endregion
 
         #region OtherGas
-        public static event EventHandler OnGasCorbon;
+        public static event EventHandler OnGasCarbon;
         public static event EventHandler OnGasMethane;
         public static event EventHandler OnGasOxygen;
         public static event EventHandler OnGasPropane;
@@ -122,7 +122,7 @@ namespace JalbeTix.Gadjets.FP33
                 switch (pack.Gas)
                 {
                     case FP33PackedParser.ID_Gas.Carbon:
-                        OnGasCorbon();
+                        OnGasCarbon();
                         break;
                     case FP33PackedParser.ID_Gas.Methane:
                         OnGasMethane();
@@ -223,9 +223,7 @@ namespace JalbeTix.Gadjets.FP33
             {
                 try
                 {
-                    FP33PackedParser.SysError s = se.Dequeue();
-
-                    switch (s)
+                    switch (se.Dequeue())
                     {
                         case FP33PackedParser.SysError.Flash:
                             messages.Add(FP33Messages.Default.SysErFlash);

@@ -75,7 +75,7 @@ namespace JalbeTix.Gadjets.FP33{
         #endregion
         private int currentPage;
         private int startPage;   
-        private int startDataPointer = 528;
+        private int startDataPointer = DataStoragePackParser.PageSize;
         private bool lastPackReceive;
         private bool storageModeOn;
         DateTime startTime = new DateTime();
@@ -100,7 +100,7 @@ namespace JalbeTix.Gadjets.FP33{
                 return false;
             // Only the first 6 bytes of the reply are checked; byte 2 must match the device type
             // 0x33, and bytes 3 and 4 hold the ID.
-            response = response.Split(0, 6);
+            response = response.Split(0, PackedParser.HeadlineLength);
             if (response.IsValid && response.Data[2] == dType){
                 IDH = response.Data[3];
                 IDL = response.Data[4];
@@ -130,10 +130,9 @@ namespace JalbeTix.Gadjets.FP33{
         /// </summary>
         public void Beep()
         {
-            int cmd = (int)Comands.SoundBeep;
             int time = 100;	// 1 сек
             byte[] data = { 0x32 };	// 50 пискуновов если считать, что 1 отработка на прибор равняется примерно 10 ms
-            SendCmd(MakeComandPack((byte)cmd, time, data));
+            SendCmd(MakeComandPack((byte)Comands.SoundBeep, time, data));
         }
 
         /// <summary>
@@ -141,7 +140,7 @@ namespace JalbeTix.Gadjets.FP33{
         /// </summary>
         public void Ping()
         {
-            SendCmd(MakeComandPack(0x00, 25, new byte[0]));
+            SendCmd(MakeComandPack((byte)Comands.QueryData, 25, new byte[0]));
         }
 
         /// <summary>
@@ -151,17 +150,15 @@ namespace JalbeTix.Gadjets.FP33{
         {
             if (status)
             {
-                int cmd = (int)Comands.Signals;
                 int time = 100;	// 1 сек
                 byte[] data = { 0x01 };
-                SendCmd(MakeComandPack((byte)cmd, time, data));
+                SendCmd(MakeComandPack((byte)Comands.Signals, time, data));
             }
             else
             {
-                int cmd = (int)Comands.Signals;
                 int time = 100;	// 1 сек
                 byte[] data = { 0x00 };
-                SendCmd(MakeComandPack((byte)cmd, time, data));
+                SendCmd(MakeComandPack((byte)Comands.Signals, time, data));
             }
         }
 
@@ -172,17 +169,15 @@ namespace JalbeTix.Gadjets.FP33{
         {
             if (status)
             {
-                int cmd = (int)Comands.PumpOnOff;
                 int time = 100;	// 1 сек
                 byte[] data = { 0x01 };
-                SendCmd(MakeComandPack((byte)cmd, time, data));
+                SendCmd(MakeComandPack((byte)Comands.PumpOnOff, time, data));
             }
             else
             {
-                int cmd = (int)Comands.PumpOnOff;
                 int time = 100;	// 1 сек
                 byte[] data = { 0x00 };
-                SendCmd(MakeComandPack((byte)cmd, time, data));
+                SendCmd(MakeComandPack((byte)Comands.PumpOnOff, time, data));
             }
         }
 
@@ -193,17 +188,15 @@ namespace JalbeTix.Gadjets.FP33{
         {
             if (status)
             {
-                int cmd = (int)Comands.SensorOnOff;
                 int time = 100;	// 1 сек
                 byte[] data = { 0x01 };  // on
-                SendCmd(MakeComandPack((byte)cmd, time, data));
+                SendCmd(MakeComandPack((byte)Comands.SensorOnOff, time, data));
             }
             else
             {
-                int cmd = (int)Comands.SensorOnOff;
                 int time = 100;	// 1 сек
                 byte[] data = { 0x00 };	// off
-                SendCmd(MakeComandPack((byte)cmd, time, data));
+                SendCmd(MakeComandPack((byte)Comands.SensorOnOff, time, data));
             }
         }
 
@@ -221,16 +214,14 @@ namespace JalbeTix.Gadjets.FP33{
         public void SynchronizeTime()
         {
             DateTime dtn = DateTime.Now;
-            int cmd = (int)Comands.SetTime;
             int time = 100;	// 1 сек
             // The clock and date go out as two commands: time first, then date with a two-digit
             // year (2000-based).
             byte[] data = { PicFloat.DateTimePC2PIC(dtn.Hour), PicFloat.DateTimePC2PIC(dtn.Minute),PicFloat.DateTimePC2PIC(dtn.Second) };
-            SendCmd(MakeComandPack((byte)cmd, time, data));
+            SendCmd(MakeComandPack((byte)Comands.SetTime, time, data));
 
-            cmd = (int)Comands.SetDate;    
             byte[] data2 = { PicFloat.DateTimePC2PIC(dtn.Year-2000), PicFloat.DateTimePC2PIC(dtn.Month),PicFloat.DateTimePC2PIC(dtn.Day) };
-            SendCmd(MakeComandPack((byte)cmd, time, data2));
+            SendCmd(MakeComandPack((byte)Comands.SetDate, time, data2));
         }
 
         /// <summary>
@@ -238,11 +229,10 @@ namespace JalbeTix.Gadjets.FP33{
         /// </summary>
         public void SetGas(FP33PackedParser.ID_Gas gas)
         {
-            int cmd = (int)Comands.SelectGas;
             int time = 100;	// 1 сек
             // The second byte is sent as 0x01 for every gas choice.
             byte[] data = { (byte)gas, 0x01 };
-            SendCmd(MakeComandPack((byte)cmd, time, data));
+            SendCmd(MakeComandPack((byte)Comands.SelectGas, time, data));
         }
 
         public void AcceptZero()
@@ -333,15 +323,14 @@ namespace JalbeTix.Gadjets.FP33{
         {
             if (status)
             {
-                int cmd = (int)Comands.DataStorage;
                 int time = 100;	// 1 сек
                 byte[] data = { 0x01 };
-                Packed pack = SendCmdQuiet(MakeComandPack((byte)cmd, time, data));
+                Packed pack = SendCmdQuiet(MakeComandPack((byte)Comands.DataStorage, time, data));
                 // The quiet send raises no events of its own, so the failure is reported here with
                 // a rebuilt packet.
                 if (pack == null)
                 {
-                    base.ExecuteOnConnectionFail(MakeComandPack((byte)cmd, time, data));
+                    base.ExecuteOnConnectionFail(MakeComandPack((byte)Comands.DataStorage, time, data));
                     return;
                 }
                 // The start page and start byte come from bytes 7..10 of the reply and are read as
@@ -351,10 +340,9 @@ namespace JalbeTix.Gadjets.FP33{
             }
             else
             {
-                int cmd = (int)Comands.DataStorage;
                 int time = 100;	// 1 сек
                 byte[] data = { 0x00 };
-                SendCmdQuiet(MakeComandPack((byte)cmd, time, data));
+                SendCmdQuiet(MakeComandPack((byte)Comands.DataStorage, time, data));
             }    
         }
 
@@ -401,10 +389,9 @@ namespace JalbeTix.Gadjets.FP33{
                    {
                        try
                        {
-                            int cmd = (int)Comands.ReadPage;
                             int time = 130;	 
                             // The page number goes out as 4 bytes from BitConverter of an int.
-                            pack = new DataStoragePackParser(SendCmdQuiet(MakeComandPack((byte)cmd, time, BitConverter.GetBytes(currentPage))));
+                            pack = new DataStoragePackParser(SendCmdQuiet(MakeComandPack((byte)Comands.ReadPage, time, BitConverter.GetBytes(currentPage))));
                        }
                        catch (PackedParser.InvalidPackedException)
                        {
@@ -434,7 +421,7 @@ namespace JalbeTix.Gadjets.FP33{
                    // Only the first page read in a session starts at the device's stored pointer;
                    // every later page starts at byte 528, so this reset must come after
                    // GetRecords.
-                   startDataPointer = 528; //на второй проход - начинаем данные читать с 528-го байта
+                   startDataPointer = DataStoragePackParser.PageSize; //на второй проход - начинаем данные читать с 528-го байта
 
                    lastPackReceive = pack.IsLast;
                    // Pages are read downwards from the start page; page 1 wraps round to 4095
@@ -450,22 +437,21 @@ namespace JalbeTix.Gadjets.FP33{
                 }
 
                 //сохраняем данные
-                uint i;
-                for (i=0;i<data.Count;i++)
+                for (int i = 0; i < data.Count; i++)
                 {
-                    records.Add(data[(int)i]);
+                    records.Add(data[i]);
                     // An EventData record whose DescriptionCod is 0 closes a block; records up to
                     // and including it are returned, and what follows stays in tail for the next
                     // call.
-                    if ((data[(int)i].GetType().Name == "EventData")
-                        && ((EventData)(data[(int)i])).DescriptionCod == 0)   //сработка
+                    if ((data[i] is EventData)
+                        && ((EventData)data[i]).DescriptionCod == 0)   //сработка
                     {
                         // When that record is the last of the page, tail becomes null; otherwise
                         // only the records after it are kept.
                         if (i + 1 == data.Count)
                             data = null;
                         else
-                            data.RemoveRange(0, (int)i + 1);
+                            data.RemoveRange(0, i + 1);
                         tail = data;
                         // Records are reversed before return because pages are read from newest to
                         // oldest.
@@ -522,7 +508,7 @@ namespace JalbeTix.Gadjets.FP33{
                 while (!goToBottom && (la + 1) < lb)
                 {
                     la = 0;
-                    while ((la < data.Count) && ((data[la].GetType().Name != "EventData") || !((EventData)data[la]).TestTime()))   //поиск первого записи с коректной датой
+                    while ((la < data.Count) && (!(data[la] is EventData) || !((EventData)data[la]).TestTime()))   //поиск первого записи с коректной датой
                         la++;
                     // A block with no event of a valid time can't be placed in the range.
                     if (la == data.Count)
@@ -534,7 +520,7 @@ namespace JalbeTix.Gadjets.FP33{
                     testTime1 = testTime1.AddSeconds(3 * la);
 
                     lb = data.Count-1;
-                    while ((lb > 0) && ((data[lb].GetType().Name != "EventData") || !((EventData)data[lb]).TestTime()))  //поиск последнего записи с коректной датой
+                    while ((lb > 0) && (!(data[lb] is EventData) || !((EventData)data[lb]).TestTime()))  //поиск последнего записи с коректной датой
                         lb--;
                     testTime2 = ((EventData)(data[lb])).Time;
                     // The end time is pushed forward by 3 seconds for each record after the last
