@@ -24,7 +24,7 @@ namespace JalbeTix.Gadjets.FP112k
         /// <summary>
         /// Raised on every packet with true when the device is not charging.
         /// </summary>
-        public static event StateEventHandler OnChardingMode;
+        public static event StateEventHandler OnChargingMode;
         public static event StateEventHandler OnPump;
         public static event EventHandler OnSensorOn;
         public static event EventHandler OnSensorOff;
@@ -40,8 +40,8 @@ namespace JalbeTix.Gadjets.FP112k
 
         public void GetEvents(FP112kPackedParser pack)
         {
-            if (OnChardingMode != null)
-                OnChardingMode(!pack.Charging);
+            if (OnChargingMode != null)
+                OnChargingMode(!pack.Charging);
             if (OnPump != null)
                 OnPump(pack.PumpOn);
 

@@ -102,7 +102,7 @@ namespace JalbeTix.Gadjets.FP112k
         public FP112kForm()
         {
             InitializeComponent();
-            EventImpel.OnChardingMode += EventImpel_OnChardingMode;
+            EventImpel.OnChargingMode += EventImpel_OnChargingMode;
             EventImpel.OnGasMethane += EventImpel_OnGasMethane;
             EventImpel.OnGasNoneSelected += EventImpel_OnGasNoneSelected;
             EventImpel.OnGasPropane += EventImpel_OnGasPropane;
@@ -156,7 +156,7 @@ namespace JalbeTix.Gadjets.FP112k
         /// matches, the loop and the toolbar updates are skipped, which avoids repeating them on
         /// every packet.
         /// </summary>
-        private void EventImpel_OnChardingMode(bool status)
+        private void EventImpel_OnChargingMode(bool status)
         {
             if (receivingForm != this) return;
             if (groupBox3.Controls[0].Enabled == status)
@@ -382,7 +382,7 @@ namespace JalbeTix.Gadjets.FP112k
             this.refreshAutoToolStripButton.Name = "refreshAutoToolStripButton";
             this.refreshAutoToolStripButton.Size = new System.Drawing.Size(36, 36);
             this.refreshAutoToolStripButton.Text = "Автообновление данных";
-            this.refreshAutoToolStripButton.Click += new System.EventHandler(this.autoUpDateTimer_Tick);
+            this.refreshAutoToolStripButton.Click += new System.EventHandler(this.refreshAutoToolStripButton_Click);
             // 
             // sensorOnToolStripButton
             // 
@@ -1466,11 +1466,10 @@ namespace JalbeTix.Gadjets.FP112k
         }
 
         /// <summary>
-        /// This is wired to the auto-refresh button's Click, not to the timer. Each click toggles
-        /// the timer on or off. The timer's Tick is wired to refreshToolStripButton_Click and pings
-        /// once a second.
+        /// Each click toggles the timer on or off. The timer's Tick is wired to
+        /// refreshToolStripButton_Click and pings once a second.
         /// </summary>
-        private void autoUpDateTimer_Tick(object sender, EventArgs e)
+        private void refreshAutoToolStripButton_Click(object sender, EventArgs e)
         {
             autoUpDateTimer.Enabled = !autoUpDateTimer.Enabled;
         }
@@ -1656,7 +1655,7 @@ namespace JalbeTix.Gadjets.FP112k
         private void FP112kForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             deviceControl.Unadvise(eventSink);
-            EventImpel.OnChardingMode -= EventImpel_OnChardingMode;
+            EventImpel.OnChargingMode -= EventImpel_OnChargingMode;
             EventImpel.OnGasMethane -= EventImpel_OnGasMethane;
             EventImpel.OnGasNoneSelected -= EventImpel_OnGasNoneSelected;
             EventImpel.OnGasPropane -= EventImpel_OnGasPropane;
