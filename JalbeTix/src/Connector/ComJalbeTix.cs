@@ -55,7 +55,7 @@ namespace JalbeTix.Connector
         {
             String[] portNames = System.IO.Ports.SerialPort.GetPortNames();
 
-            for (int i = portNames.Length, j = 0; j < i; j++)
+            for (int j = 0; j < portNames.Length; j++)
             {
                 port = new SerialPort(portNames[j]);
                 ApplySettings(port);

@@ -102,18 +102,18 @@ namespace JalbeTix.Connector
             mutex.WaitOne();
             try
             {
-            if(!port.IsOpen)
-            {
-                Disconnect();
-                throw new AdapterException("Adapter disconnected");
-            }
-            // The read length is taken from BytesToRead, and bytes that arrive after that are
-            // discarded by FlushBuffer. Nothing is read when no byte is waiting.
-            Packed rtPack = new Packed(port.BytesToRead);
-            if (rtPack.Count > 0)
-                port.Read(rtPack.Data, 0, rtPack.Count);
-            FlushBuffer();
-            return rtPack;
+                if(!port.IsOpen)
+                {
+                    Disconnect();
+                    throw new AdapterException("Adapter disconnected");
+                }
+                // The read length is taken from BytesToRead, and bytes that arrive after that are
+                // discarded by FlushBuffer. Nothing is read when no byte is waiting.
+                Packed rtPack = new Packed(port.BytesToRead);
+                if (rtPack.Count > 0)
+                    port.Read(rtPack.Data, 0, rtPack.Count);
+                FlushBuffer();
+                return rtPack;
             }
             catch (UnauthorizedAccessException oe)
             {
