@@ -566,7 +566,7 @@ namespace JalbeTix
 				{
 					AddGadjets(adapter,
 						mm.Installed[i].FullPath,
-						mm.Installed[i].Namespase);
+						mm.Installed[i].TypeName);
 				}
 			}
 			

@@ -37,7 +37,7 @@ namespace JalbeTix.Tests
 
             Assert.True(mm.InstallModule(fp33));
             Assert.True(File.Exists(Path.Combine(Root, "updates", "JalbeTixGadjetsFP33", "JalbeTixGadjetsFP33.dll")));
-            Assert.Contains(mm.Installed, m => m.Name == "JalbeTixGadjetsFP33" && m.Namespase == "JalbeTix.Gadjets.FP33.FP33");
+            Assert.Contains(mm.Installed, m => m.Name == "JalbeTixGadjetsFP33" && m.TypeName == "JalbeTix.Gadjets.FP33.FP33");
 
             ModulesManager.ApplyChanges();
             Assert.False(Directory.Exists(Path.Combine(Root, "updates")));

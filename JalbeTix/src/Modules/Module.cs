@@ -8,14 +8,14 @@ namespace JalbeTix.Modules
     /// </summary>
     class Module
     {
-        public Module(String name, String ver, String desc, String path, String spase)
+        public Module(String name, String ver, String desc, String path, String typeName)
         {
 
             this.name = name;
             this.ver = ver;
             this.desc = desc;
             this.path = path;
-            this.spase = spase;
+            this.typeName = typeName;
         }
 
         public String Name
@@ -58,11 +58,11 @@ namespace JalbeTix.Modules
             }
         }
 
-        public String Namespase
+        public String TypeName
         {
             get
             {
-                return spase;
+                return typeName;
             }
         }
 
@@ -80,6 +80,6 @@ namespace JalbeTix.Modules
         /// <summary>
         /// Only Description and Path can be changed after construction.
         /// </summary>
-        private String name, ver, desc, path, spase;
+        private String name, ver, desc, path, typeName;
     }
 }

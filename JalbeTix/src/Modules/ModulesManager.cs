@@ -119,7 +119,7 @@ namespace JalbeTix.Modules
 
             // The stored path is relative to the startup folder and follows the layout
             // modules\<name>\<name>.dll, which FullPath resolves later.
-            instModules.Add(new Module(mod.Name, mod.Version, mod.Description, "\\modules\\" + mod.Name + "\\" + mod.Name + ".dll", mod.Namespase));
+            instModules.Add(new Module(mod.Name, mod.Version, mod.Description, "\\modules\\" + mod.Name + "\\" + mod.Name + ".dll", mod.TypeName));
 
             WriteModules(Installed);
 
@@ -138,7 +138,7 @@ namespace JalbeTix.Modules
                 w.WriteStartElement("module");
                 w.WriteAttributeString("name", modus[i].Name);
                 w.WriteAttributeString("path", modus[i].Path);
-                w.WriteAttributeString("namespase", modus[i].Namespase);
+                w.WriteAttributeString("namespase", modus[i].TypeName);
                 w.WriteAttributeString("ver", modus[i].Version);
                 w.WriteElementString("description", modus[i].Description);
                 w.WriteEndElement();
@@ -189,7 +189,7 @@ namespace JalbeTix.Modules
 
                         r.MoveToAttribute("namespase");
                         r.ReadAttributeValue();
-                        String mSpase = r.Value;
+                        String mTypeName = r.Value;
 
                         r.MoveToAttribute("ver");
                         r.ReadAttributeValue();
@@ -202,7 +202,7 @@ namespace JalbeTix.Modules
                         if (!r.IsEmptyElement && r.Read() && r.MoveToContent() == XmlNodeType.Element && r.Name == "description")
                             mDesc = r.ReadString();
 
-                        mods.Add(new Module(mName, mVer, mDesc, mPath, mSpase));
+                        mods.Add(new Module(mName, mVer, mDesc, mPath, mTypeName));
                     }
                 }
             }
